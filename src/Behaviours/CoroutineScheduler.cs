@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Cynora.Behaviours {
+	public class CoroutineScheduler : UnityPersistentSingleton<CoroutineScheduler> {
+	}
+}

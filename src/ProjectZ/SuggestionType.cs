@@ -1,0 +1,12 @@
+/*
+ * Suggestion kinds: None, which is the default, Tip or Purchase.
+ */
+namespace Cynora.ProjectZ
+{
+    public enum SuggestionType
+    {
+        None,
+        Tip,
+        Purchase
+    }
+}

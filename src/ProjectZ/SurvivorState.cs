@@ -1,0 +1,12 @@
+/*
+ * Survivor poses; Stuck is the default value.
+ */
+namespace Cynora.ProjectZ
+{
+	public enum SurvivorState
+	{
+		Stuck,
+		StandUp,
+		Limp
+	}
+}

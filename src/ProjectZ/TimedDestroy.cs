@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Cynora.ProjectZ {
+	public class TimedDestroy : MonoBehaviour {
+		float destroyTime = 5f;
+		
+		void Start () {
+			Destroy(gameObject, destroyTime);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Cynora.Types {
+	public abstract class BaseValue {
+		public abstract int CompareTo( BaseValue other );
+	}
+}
