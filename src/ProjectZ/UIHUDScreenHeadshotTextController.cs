@@ -86,6 +86,7 @@ namespace Cynora.ProjectZ
 
         private void OnMissionStart(Mission mission)
         {
+            Init();
         }
 
         private void OnZombieHit(Transform transform, float health, ZombiePart zombiePart)
@@ -93,7 +94,7 @@ namespace Cynora.ProjectZ
             // The parent of the hit transform must carry ZombieLegacyController; hits on a dead
             // zombie or on any non-HEAD part are ignored.
             if (transform.parent.gameObject.GetComponent<ZombieLegacyController>().Alive &&
-                zombiePart == ZombiePart.HEAD)
+                zombiePart == ZombiePart.Head)
             {
                 ShowHeadShotText(transform);
             }

@@ -95,6 +95,7 @@ namespace Cynora.ProjectZ
 
         private void OnMissionStart(Mission mission)
         {
+            Init();
         }
 
         private void OnZombieHit(Transform transform, float health, ZombiePart zombiePart)
@@ -102,7 +103,7 @@ namespace Cynora.ProjectZ
             // Only hits on a living zombie's non-HEAD parts show a bar; the parent of the hit
             // transform must carry ZombieLegacyController.
             if (transform.parent.gameObject.GetComponent<ZombieLegacyController>().Alive &&
-                zombiePart != ZombiePart.HEAD)
+                zombiePart != ZombiePart.Head)
             {
                 ShowHeadShotText(transform);
             }

@@ -58,7 +58,7 @@ namespace Cynora.ProjectZ
         /// </summary>
         void Init()
         {
-            if (mission.Series.Type == SeriesType.STORYLINE)
+            if (mission.Series.Type == SeriesType.HuntingSeries)
                 wdtAcceptChallengeButton.gameObject.SetActive(true);
             else
                 wdtAcceptChallengeButton.gameObject.SetActive(false);

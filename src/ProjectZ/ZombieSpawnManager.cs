@@ -161,7 +161,7 @@ namespace Cynora.ProjectZ {
 			zombie.Pause();
 		}
 		
-		private void OnDesttroy() {
+		private void OnDestroy() {
 			Messenger.RemoveListener( "GamePaused", OnGamePause );
 			Messenger.RemoveListener( "GameResumed", OnGameResume );
 		}

@@ -40,7 +40,6 @@ namespace Cynora.ProjectZ.TimedEvents
 
         private static EventRewardType ConvertJsonKeyToRewardType(string key)
         {
-            // No branch matches "energy", so that key also becomes None.
             EventRewardType none = EventRewardType.None;
             string str = key;
             if (str == null)
@@ -71,7 +70,7 @@ namespace Cynora.ProjectZ.TimedEvents
                 {
                     return EventRewardType.Bow;
                 }
-                return none;
+                return str == ENERGY ? EventRewardType.Energy : none;
             }
             return EventRewardType.Cash;
         }

@@ -1,0 +1,9 @@
+/*
+ * Payload of a timer expiry event (see TimerExpiredHandler).
+ */
+using System;
+
+namespace Cynora.Timers {
+	public class TimerExpiredEventArgs : EventArgs {
+	}
+}
