@@ -5,9 +5,12 @@ using System.IO;
 using Cynora.Behaviours;
 using Cynora.Exceptions;
 using Cynora.Geometry;
+using Cynora.GUI.AlertView;
 using Cynora.GUI.nGUI;
+using Cynora.IAP;
 using Cynora.Persistence;
 using Cynora.ProjectZ;
+using Cynora.ProjectZ.IAP;
 using Cynora.Types;
 using Cynora.Types.Generic;
 using Cynora.Utils;
@@ -19,6 +22,7 @@ public class LibraryTests : IDisposable {
 		Host.Reset();
 		PlayerPrefs.DeleteAll();
 		Messenger.Cleanup();
+		GoogleIAB.Reset();
 	}
 
 	public void Dispose() {
@@ -258,5 +262,129 @@ public class LibraryTests : IDisposable {
 		} finally {
 			File.Delete(fileName + ".png");
 		}
+	}
+
+	private static GameObject AlertPrefab(string name) {
+		GameObject prefab = new GameObject(name);
+		prefab.AddComponent<AlertViewController>();
+		return prefab;
+	}
+
+	[Fact]
+	public void AlertViewShowsTheMatchingPrefabAndForwardsClicksToTheLatestCallback() {
+		AlertView view = AlertView.Instance;
+		view.prefabOneBtnAlertView = AlertPrefab("One");
+		view.prefabTwoBtnAlertView = AlertPrefab("Two");
+		view.prefabTwoBtnAlertViewLarge = AlertPrefab("TwoLarge");
+		view.prefabThreeBtnAlertView = AlertPrefab("Three");
+		List<string> clicks = new List<string>();
+
+		view.Init("Short title", i => clicks.Add("first " + i), "Ok", "Cancel");
+		view.Init(new string('x', 41), i => clicks.Add("large " + i), "Ok", "Cancel");
+		view.Init("One", i => clicks.Add("one " + i), "Ok");
+		view.Init("Three", i => clicks.Add("three " + i), "A", "B", "C");
+		List<AlertViewController> shown = new List<AlertViewController>();
+		for (int i = 0; i < view.transform.childCount; i++) {
+			shown.Add(view.transform.GetChild(i).GetComponent<AlertViewController>());
+		}
+		Assert.Equal(new[] { "Two(Clone)", "TwoLarge(Clone)", "One(Clone)", "Three(Clone)" }, shown.ConvertAll(c => c.name));
+		Assert.Equal("Short title", shown[0].title);
+		Assert.Equal(new[] { "A", "B", "C" }, shown[3].buttonTitles);
+
+		view.OnButtonClickRecieved("2");
+		view.OnButtonClickRecieved(1);
+		Assert.Equal(new[] { "three 2", "three 1" }, clicks);
+		Assert.Throws<FormatException>(() => view.OnButtonClickRecieved("two"));
+
+		AlertViewController bare = view.CreateAlertView();
+		UIPanel panel = bare.GetComponent<UIPanel>();
+		Assert.Equal(0f, panel.alpha);
+		Assert.Equal(100, panel.depth);
+		Assert.Equal(8, bare.gameObject.layer);
+	}
+
+	private static Hashtable ItemData(string id, string type) {
+		return new Hashtable { { "androidProductId", id }, { "type", type }, { "title", "Pack" }, { "description", "d" },
+			{ "price", "0.99" }, { "currencySymbol", "$" }, { "imagePath", "p" }, { "bulletTimeUnits", 3 } };
+	}
+
+	private class Assets : IIAPAssets {
+		public List<IAPItem> AllItems { get; set; }
+
+		public IAPItem GetItem(string productIdentifier) {
+			return AllItems.Find(i => i.ProductIdentifier == productIdentifier);
+		}
+	}
+
+	[Fact]
+	public void ItemsAndTransactionsCarryTheStoreData() {
+		PowerupsPack pack = new PowerupsPack(ItemData("pack.bt", "consumable"));
+		Assert.Equal(IAPItemType.Consumable, pack.Type);
+		Assert.Equal(0.99m, pack.Price);
+		Assert.Equal(IAPItemType.NonConsumable, new PowerupsPack(ItemData("pack.nc", "non-consumable")).Type);
+		pack.Update(new GoogleSkuInfo { productId = "pack.bt", title = "Bullet Time (Zombie Game)", description = "new", priceAmountMicros = 1490000, priceCurrencyCode = "EUR" });
+		Assert.Equal("Bullet Time", pack.Title);
+		Assert.Equal(1.49m, pack.Price);
+		Assert.Equal("EUR", pack.CurrencySymbol);
+
+		GooglePurchase purchase = new GooglePurchase { orderId = "GPA.1", productId = "pack.bt", purchaseState = GooglePurchase.GooglePurchaseState.Refunded };
+		IAPTransaction transaction = IAPTransaction.FromGooglePurchase(purchase, pack);
+		Assert.Equal(IAPTransactionState.Failed, transaction.State);
+		Hashtable table = IAPTransaction.Build(pack, "T1", 2, IAPTransactionState.Purchased).ToHashtable();
+		Assert.Equal("pack.bt", table["productId"]);
+		Assert.Equal(2, table["quantity"]);
+		Assert.Equal((int)IAPTransactionState.Purchased, table["state"]);
+		purchase.productId = "other";
+		Assert.Throws<ArgumentException>(() => IAPTransaction.FromGooglePurchase(purchase, pack));
+
+		bool? verified = null;
+		IAPReceiptVerifier.BuildVerifier(transaction).StartVerification(ok => verified = ok);
+		Assert.True(verified);
+	}
+
+	[Fact]
+	public void DumbStoreBuysEverythingAndRestoresNothing() {
+		PowerupsPack pack = new PowerupsPack(ItemData("pack.bt", "consumable"));
+		IAPStoreDumbImpl store = new IAPStoreDumbImpl(new Assets { AllItems = new List<IAPItem> { pack } });
+		IAPTransaction bought = null;
+		string restoreError = null;
+		store.PurchaseSucceeded += (s, t) => bought = t;
+		store.RestoreTransactionsFailed += (s, message) => restoreError = message;
+		store.RefreshAssets();
+		Assert.NotEqual(DateTime.MinValue, store.LastRefreshTime);
+		store.PurchaseItem(pack, 2);
+		Assert.Equal("DUMMY_TRANSACTION_IDENTIFIER", bought.TransactionIdentifier);
+		Assert.Equal(2, bought.Quantity);
+		store.RestoreTransactions();
+		Assert.Contains("can't keep track", restoreError);
+	}
+
+	[Fact]
+	public void GoogleStoreRefreshesPricesAndSettlesOnlyPaidPurchases() {
+		PowerupsPack consumable = new PowerupsPack(ItemData("pack.bt", "consumable"));
+		PowerupsPack nonConsumable = new PowerupsPack(ItemData("pack.nc", "non-consumable"));
+		IAPStoreAndroidImpl store = new IAPStoreAndroidImpl(new Assets { AllItems = new List<IAPItem> { consumable, nonConsumable } }, AndroidKeys.LicenseKey);
+		List<string> events = new List<string>();
+		store.PurchaseSucceeded += (s, t) => events.Add("bought " + t.Item.ProductIdentifier);
+		store.PurchaseCancelled += (s, message) => events.Add("cancelled");
+		Assert.True(store.Ready);
+
+		GoogleIAB.AddSkuDetails(new GoogleSkuInfo { productId = "pack.bt", title = "Bullet Time (Zombie Game)", priceAmountMicros = 2990000, priceCurrencyCode = "USD" });
+		store.RefreshAssets();
+		Assert.Equal(2.99m, consumable.Price);
+		Assert.Equal("Bullet Time", consumable.Title);
+		Assert.Equal(0.99m, nonConsumable.Price);
+
+		store.PurchaseItem(consumable);
+		GoogleIAB.SetNextPurchasePaid();
+		store.PurchaseItem(consumable);
+		GoogleIAB.SetNextPurchasePaid();
+		store.PurchaseItem(nonConsumable);
+		Assert.Equal(new[] { "cancelled", "bought pack.bt", "bought pack.nc" }, events);
+
+		// The consumable was used up at the store; the non-consumable stays owned.
+		GoogleIAB.AddSkuDetails(new GoogleSkuInfo { productId = "pack.nc", title = "Owned", priceAmountMicros = 0 });
+		store.RefreshAssets();
+		Assert.Equal(new[] { "cancelled", "bought pack.bt", "bought pack.nc" }, events);
 	}
 }

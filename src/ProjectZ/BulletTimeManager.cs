@@ -26,7 +26,7 @@ namespace Cynora.ProjectZ {
 		public BulletTimeConfig BulletTimeConfig { get; private set; }
 
 		public void ActivateBulletTime() {
-			if( !PowerupsInventory.Instance.Remove( PowerupType.BulletTime, 1 ) ) {
+			if( IsBulletTimeEnabled || !PowerupsInventory.Instance.Remove( PowerupType.BulletTime, 1 ) ) {
 				return;
 			}
 

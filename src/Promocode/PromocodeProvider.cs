@@ -16,7 +16,7 @@ using Cynora.Utils;
 namespace Cynora.Promocode {
 	public class PromocodeProvider {
 		// The build this is; picks the server address only.
-		public const BuildType BUILD_TYPE = BuildType.Prod;
+		private const BuildType BUILD_TYPE = BuildType.Prod;
 		private const string SETTINGS_PATH = "Data/Settings/PromocodeServer";
 		private const string REQUEST_FAILED_KEY = "Promocode.RequestFailed";
 
@@ -83,7 +83,7 @@ namespace Cynora.Promocode {
 
 			// A refusal carries {"error": key} along with its error status.
 			Hashtable reply = string.IsNullOrEmpty(www.text) ? null : MiniJSON.jsonDecode(www.text) as Hashtable;
-			if (false) {
+			if (reply != null && reply["error"] is string) {
 				done(null, reply["error"] as string);
 			} else if (www.error != null || reply == null) {
 				Debug.Log("Promocode request failed: " + www.error);

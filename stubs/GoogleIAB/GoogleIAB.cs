@@ -66,5 +66,6 @@ public static class GoogleIAB {
 		owned.Clear();
 		skuDetails.Clear();
 		nextPurchasePaid = false;
+		GoogleIABManager.Clear();
 	}
 }

@@ -15,6 +15,18 @@ public static class GoogleIABManager {
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
+	// Drops every subscriber, for GoogleIAB.Reset: stores built by earlier tests never unsubscribe.
+	internal static void Clear() {
+		billingSupportedEvent = null;
+		billingNotSupportedEvent = null;
+		queryInventorySucceededEvent = null;
+		queryInventoryFailedEvent = null;
+		purchaseSucceededEvent = null;
+		purchaseFailedEvent = null;
+		consumePurchaseSucceededEvent = null;
+		consumePurchaseFailedEvent = null;
+	}
+
 	internal static void RaiseBillingSupported() {
 		if (billingSupportedEvent != null) {
 			billingSupportedEvent();
