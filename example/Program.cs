@@ -1,6 +1,6 @@
 /*
  * The host's part: what the engine and the missing archer would do around the game's scripts.
- * It registers the prefabs the bundles would hold and the builder of the mission scene, plays the
+ * It lists the regions, registers the prefabs the bundles would hold and the builder of the mission scene, plays the
  * survivor mission of the first region from GameManager.PrepareMission to "MissionEnded", shoots
  * the zombies that come close to the survivor, and prints the messages and HUD labels it saw.
  */
@@ -21,6 +21,10 @@ static class Program {
 		Host.RegisterScene("city-1-downtown", BuildScene);
 		Listen();
 
+		foreach (RegionData region in RegionManager.Instance.GetAllRegions()) {
+			Console.WriteLine(string.Format("Region {0} {1} ({2}): {3} hunting, {4} trophy, {5} contract missions", region.Number, region.Name,
+				region.IsLocked ? "locked" : "unlocked", region.HuntingSeries.MissionCount, region.TrophySeries.MissionCount, region.ContractKillingSeries.MissionCount));
+		}
 		Mission mission = RegionManager.Instance.GetFirstRegion().HuntingSeries.missions.Find(m => m.Type.Equals(MissionType.Survivor));
 		Console.WriteLine("Mission " + mission.Id + " (" + mission.Type + ") in scene " + mission.Scene.Id);
 		GameManager.Instance.PrepareMission(mission);
