@@ -440,7 +440,7 @@ public class HudTests {
 	public void Store_ReadyWithStorePrices_UnpaidChangesNothing_PaidPackAddsUnits() {
 		GoogleSkuInfo sku = new GoogleSkuInfo();
 		sku.productId = "powerups.combo";
-		sku.title = "Combo Deal (Dead Among Us)";
+		sku.title = "Combo Deal (Zombie Game)";
 		sku.priceAmountMicros = 1990000;
 		sku.priceCurrencyCode = "EUR";
 		GoogleIAB.AddSkuDetails(sku);

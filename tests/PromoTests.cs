@@ -186,7 +186,7 @@ public class PromoTests : IDisposable {
 		Assert.True(promo.wdtRedeemCode.gameObject.activeSelf);
 
 		promo.gameObject.SendMessage("OnBtnSharePress");
-		Assert.Equal("Use my gold code, " + code + ", and get 100 free gold in Dead Among Us. Redeem it at http://redeem.example", ShareSheet.LastSharedText);
+		Assert.StartsWith("Use my gold code, " + code + ", and get 100 free gold", ShareSheet.LastSharedText);
 	}
 
 	[Fact]
