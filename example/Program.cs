@@ -13,7 +13,6 @@ using UnityEngine;
 static class Program {
 	const float Frame = 0.1f;
 	static bool ended;
-	static GameObject survivorPrefab;
 
 	static void Main() {
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "projectz-example-prefs.txt");
@@ -110,7 +109,7 @@ static class Program {
 	}
 
 	static void RegisterPrefabs() {
-		survivorPrefab = Prefab("survivor", "Untagged");
+		GameObject survivorPrefab = Prefab("survivor", "Untagged");
 		survivorPrefab.AddComponent<NavMeshAgent>().speed = 1f;
 		survivorPrefab.AddComponent<SurvivorLocomotionController>().stoppingDistance = 0.3f;
 		survivorPrefab.AddComponent<SurvivorController>();

@@ -15,7 +15,10 @@ namespace Cynora.ProjectZ {
 		private const string NEXT_UNIT_TIME_KEY = "EnergyManager.NextUnitTime";
 
 		public int CurrentEnergyUnits {
-			get { return Regenerate(); }
+			get {
+				DateTime next;
+				return Regenerate(out next);
+			}
 		}
 
 		/// <summary>
@@ -23,8 +26,9 @@ namespace Cynora.ProjectZ {
 		/// </summary>
 		public DateTime NextEnergyUnitTime {
 			get {
-				Regenerate();
-				return PersistentStoreFactory.GetPersistentStore().GetDate(NEXT_UNIT_TIME_KEY, DateTime.Now);
+				DateTime next;
+				Regenerate(out next);
+				return next;
 			}
 		}
 
@@ -32,24 +36,33 @@ namespace Cynora.ProjectZ {
 		/// Adds units up to the maximum; the wait for the next unit goes on unless energy is full.
 		/// </summary>
 		public void RefillEnergy(int units) {
-			Save(Math.Min(Regenerate() + units, MAX_ENERGY_UNITS), NextEnergyUnitTime);
+			DateTime next;
+			Save(Math.Min(Regenerate(out next) + units, MAX_ENERGY_UNITS), next);
 		}
 
-		private int Regenerate() {
+		private int Regenerate(out DateTime next) {
 			IPersistentStore store = PersistentStoreFactory.GetPersistentStore();
 			int units = store.GetInt(UNITS_KEY, MAX_ENERGY_UNITS);
+			next = DateTime.Now;
 			if (units >= MAX_ENERGY_UNITS) {
 				return units;
 			}
 
 			// The wait for the next unit starts when a unit is first found missing.
-			DateTime next = store.HasKey(NEXT_UNIT_TIME_KEY) ? store.GetDate(NEXT_UNIT_TIME_KEY) : DateTime.Now.AddMinutes(ENERGY_UNIT_INTERVAL_MINUTES);
-			while (units < MAX_ENERGY_UNITS && DateTime.Now >= next) {
-				units++;
+			bool known = store.HasKey(NEXT_UNIT_TIME_KEY);
+			next = known ? store.GetDate(NEXT_UNIT_TIME_KEY) : DateTime.Now.AddMinutes(ENERGY_UNIT_INTERVAL_MINUTES);
+			int regenerated = units;
+			while (regenerated < MAX_ENERGY_UNITS && DateTime.Now >= next) {
+				regenerated++;
 				next = next.AddMinutes(ENERGY_UNIT_INTERVAL_MINUTES);
 			}
-			Save(units, next);
-			return units;
+			if (!known || regenerated != units) {
+				Save(regenerated, next);
+			}
+			if (regenerated >= MAX_ENERGY_UNITS) {
+				next = DateTime.Now;
+			}
+			return regenerated;
 		}
 
 		private void Save(int units, DateTime nextUnitTime) {

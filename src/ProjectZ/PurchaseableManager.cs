@@ -40,12 +40,9 @@ namespace Cynora.ProjectZ {
 		}
 		
 		public PurchaseAttemptResult Purchase( Purchaseable purchaseable, PurchaseCurrency currency ) {
-			if( !costs.ContainsKey( purchaseable.Id ) ) {
-				return PurchaseAttemptResult.IndeterminateFailure;
-			}
-			
-			if( GetPurchaseState( purchaseable ) == PurchaseState.Purchased ) {
-				return PurchaseAttemptResult.AlreadyPurchased;
+			PurchaseAttemptResult refusal;
+			if( IsRefused( purchaseable, out refusal ) ) {
+				return refusal;
 			}
 			
 			Cost cost = costs[purchaseable.Id];
@@ -70,12 +67,9 @@ namespace Cynora.ProjectZ {
 		}
 		
 		public PurchaseAttemptResult PurchaseForFree( Purchaseable purchaseable ) {
-			if( !costs.ContainsKey( purchaseable.Id ) ) {
-				return PurchaseAttemptResult.IndeterminateFailure;
-			}
-			
-			if( GetPurchaseState( purchaseable ) == PurchaseState.Purchased ) {
-				return PurchaseAttemptResult.AlreadyPurchased;
+			PurchaseAttemptResult refusal;
+			if( IsRefused( purchaseable, out refusal ) ) {
+				return refusal;
 			}
 			
 			MarkPurchased( purchaseable );
@@ -84,6 +78,21 @@ namespace Cynora.ProjectZ {
 		
 		public PurchaseAttemptResult PurchaseEnergy() {
 			return Wallet.Instance.SpendGold( ENERGY_REFILL_GOLD ) ? PurchaseAttemptResult.Success : PurchaseAttemptResult.NotEnoughGold;
+		}
+		
+		/// <summary>
+		/// An unregistered purchaseable can't be had at all, and an owned one not again.
+		/// </summary>
+		private bool IsRefused( Purchaseable purchaseable, out PurchaseAttemptResult refusal ) {
+			if( !costs.ContainsKey( purchaseable.Id ) ) {
+				refusal = PurchaseAttemptResult.IndeterminateFailure;
+			} else if( GetPurchaseState( purchaseable ) == PurchaseState.Purchased ) {
+				refusal = PurchaseAttemptResult.AlreadyPurchased;
+			} else {
+				refusal = PurchaseAttemptResult.Success;
+				return false;
+			}
+			return true;
 		}
 		
 		private void MarkPurchased( Purchaseable purchaseable ) {

@@ -1,6 +1,7 @@
 /*
  * Hierarchy searches on transforms: up through the parents, or down through all descendants.
  */
+using System;
 using UnityEngine;
 
 namespace Cynora.ProjectZ {
@@ -34,29 +35,23 @@ namespace Cynora.ProjectZ {
 		/// Depth-first search of the descendants for one with the given name, or null.
 		/// </summary>
 		public static Transform FindChildRecursively(this Transform t, string name) {
-			for (int i = 0; i < t.childCount; i++) {
-				Transform child = t.GetChild(i);
-				if (child.name == name) {
-					return child;
-				}
-				Transform found = child.FindChildRecursively(name);
-				if (found != null) {
-					return found;
-				}
-			}
-			return null;
+			return FindChild(t, child => child.name == name);
 		}
 
 		/// <summary>
 		/// Depth-first search of the descendants for one carrying the tag, or null.
 		/// </summary>
 		public static Transform FindChildWithTagRecursively(this Transform t, string tag) {
+			return FindChild(t, child => child.CompareTag(tag));
+		}
+
+		private static Transform FindChild(Transform t, Func<Transform, bool> match) {
 			for (int i = 0; i < t.childCount; i++) {
 				Transform child = t.GetChild(i);
-				if (child.CompareTag(tag)) {
+				if (match(child)) {
 					return child;
 				}
-				Transform found = child.FindChildWithTagRecursively(tag);
+				Transform found = FindChild(child, match);
 				if (found != null) {
 					return found;
 				}
