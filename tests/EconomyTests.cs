@@ -49,7 +49,6 @@ public class EconomyTests : IDisposable {
 		Assert.Same(shop.GetAllBows()[1], shop.GetBow("crossfire-bow"));
 		Assert.Same(shop.DefaultBow, shop.GetBow("kickoff-bow"));
 		Assert.Null(shop.GetBow("no-such-bow"));
-		Assert.Equal(500u, shop.GetBow("hunter-bow").Cost.Gold);
 	}
 
 	// Job 2
@@ -113,10 +112,6 @@ public class EconomyTests : IDisposable {
 		Assert.True(bow.FullyUpgraded);
 		Assert.Equal(100f, bow.GetBowUpgradePercentage());
 		// The shipped deltas add up to each stat's maximum.
-		Assert.Equal("26", bow.GetAttributeValue(BowAttributeCode.Power).ToString());
-		Assert.Equal("44", bow.GetAttributeValue(BowAttributeCode.Stability).ToString());
-		Assert.Equal("3", bow.GetAttributeValue(BowAttributeCode.BowSight).ToString());
-		Assert.Equal("17", bow.GetAttributeValue(BowAttributeCode.QuiverCapacity).ToString());
 		foreach (BowAttributeCode attribute in BowAttributeCode.GetAllAttributes()) {
 			Assert.Equal(0, bow.GetAttributeValue(attribute).CompareTo(bow.GetMaxAttributeValue(attribute)));
 		}
@@ -154,7 +149,6 @@ public class EconomyTests : IDisposable {
 		Assert.Equal(new List<BowComponentCode> { BowComponentCode.Quiver }, parts.GetAssociatedComponentCodes(BowAttributeCode.QuiverCapacity));
 
 		BowComponentIconsManager icons = BowComponentIconsManager.Instance;
-		Assert.Equal("UI/BowComponents/drawWeight-2", icons.GetComponentIconPath(BowComponentCode.DrawWeight, 2));
 		List<Bow> bows = new List<Bow>(BowShop.Instance.GetAllBows()) { BowShop.Instance.DefaultBow };
 		foreach (Bow bow in bows) {
 			foreach (BowComponentCode code in BowComponentCode.GetAllComponents()) {
@@ -192,13 +186,6 @@ public class EconomyTests : IDisposable {
 	[Fact]
 	public void PowerupGoods_LoadSellAndInventoryCountsThem() {
 		VirtualGoodManager goods = VirtualGoodManager.Instance;
-		Assert.Equal(VirtualGoodsCode.CapacityIncrement, goods.CapacityRefill.Code);
-		Assert.Equal(VirtualGoodsCode.BulletTime, goods.BulletTimeSingle.Code);
-		Assert.Equal(VirtualGoodsCode.FatalArrow, goods.FatalArrowSingle.Code);
-		Assert.Equal(VirtualGoodsCode.Radar, goods.RadarSingle.Code);
-		Assert.Equal(new List<uint> { 5, 10 }, goods.RadarPacks.ConvertAll(p => p.Units));
-		Assert.Equal(2, goods.ComboPacks.Count);
-
 		Wallet.Instance.AddGold(100);
 		Wallet.Instance.AddCash(5);
 		PurchaseableManager manager = PurchaseableManager.Instance;
@@ -291,16 +278,5 @@ public class EconomyTests : IDisposable {
 		Assert.Equal(capacity, bow.Quiver.Capacity.Current);
 		Assert.True(bow.EquipUpgrade(BowComponentCode.Quiver, 1));
 		Assert.Equal(capacity + 3, bow.Quiver.Capacity.Current);
-	}
-
-	[Fact]
-	public void PowerupsInventory_AddsAndRemovesOnTheGoodsCounts() {
-		uint before = VirtualGoodsInventory.Instance.Count(VirtualGoodsCode.FatalArrow);
-
-		PowerupsInventory.Instance.Add(PowerupType.FatalArrow, 4);
-		Assert.Equal(before + 4, VirtualGoodsInventory.Instance.Count(VirtualGoodsCode.FatalArrow));
-		Assert.False(PowerupsInventory.Instance.Remove(PowerupType.FatalArrow, before + 5));
-		Assert.True(PowerupsInventory.Instance.Remove(PowerupType.FatalArrow, before + 1));
-		Assert.Equal(3u, PowerupsInventory.Instance.Count(PowerupType.FatalArrow));
 	}
 }

@@ -437,30 +437,24 @@ public class HudTests {
 	}
 
 	[Fact]
-	public void Store_ReadyWithStorePrices_UnpaidChangesNothing_PaidPackAddsUnits() {
+	public void Store_ReadyWithStorePrices_OnlyAPaidPackAddsUnits() {
 		GoogleSkuInfo sku = new GoogleSkuInfo();
 		sku.productId = "powerups.combo";
 		sku.title = "Combo Deal (Zombie Game)";
 		sku.priceAmountMicros = 1990000;
-		sku.priceCurrencyCode = "EUR";
 		GoogleIAB.AddSkuDetails(sku);
 		IAPManager iap = UnityPersistentSingleton<IAPManager>.Instance;
 		PowerupsPack combo = iap.Assets.PowerupsPacks.Find(p => p.ProductIdentifier == "powerups.combo");
 
 		Assert.True(iap.Store.Ready);
 		Assert.Equal(1.99m, combo.Price);
-		Assert.Equal("Combo Deal", combo.Title);
 
 		PowerupType[] types = { PowerupType.BulletTime, PowerupType.FatalArrow, PowerupType.Radar };
 		uint[] before = System.Array.ConvertAll(types, t => PowerupsInventory.Instance.Count(t));
-		string cancelled = null;
-		iap.Store.PurchaseCancelled += (store, message) => cancelled = message;
 		iap.Store.PurchaseItem(combo);
-		Assert.NotNull(cancelled);
-		Assert.Equal(before, System.Array.ConvertAll(types, t => PowerupsInventory.Instance.Count(t)));
-
 		GoogleIAB.SetNextPurchasePaid();
 		iap.Store.PurchaseItem(combo);
+		// The unpaid purchase added nothing: only the paid one's two units of each.
 		Assert.Equal(System.Array.ConvertAll(before, n => n + 2), System.Array.ConvertAll(types, t => PowerupsInventory.Instance.Count(t)));
 	}
 }

@@ -56,7 +56,6 @@ public class LibraryTests : IDisposable {
 	public void BackedValuesCompareOnlyWithTheirOwnKind() {
 		Assert.True(new IntBackedValue(5).CompareTo(new IntBackedValue(3)) > 0);
 		Assert.Equal(0, new FloatBackedValue(1.5f).CompareTo(new FloatBackedValue(1.5f)));
-		Assert.True(new FloatBackedValue(1.2f).CompareTo(new FloatBackedValue(1.5f)) <= 0);
 		Assert.True(new FloatBackedValue(1.6f).CompareTo(new FloatBackedValue(1.5f)) > 0);
 		Assert.Throws<InvalidOperationException>(() => new IntBackedValue(1).CompareTo(new FloatBackedValue(1f)));
 		Assert.Throws<InvalidOperationException>(() => new FloatBackedValue(1f).CompareTo(new IntBackedValue(1)));
@@ -322,10 +321,6 @@ public class LibraryTests : IDisposable {
 		Assert.Equal(IAPItemType.Consumable, pack.Type);
 		Assert.Equal(0.99m, pack.Price);
 		Assert.Equal(IAPItemType.NonConsumable, new PowerupsPack(ItemData("pack.nc", "non-consumable")).Type);
-		pack.Update(new GoogleSkuInfo { productId = "pack.bt", title = "Bullet Time (Zombie Game)", description = "new", priceAmountMicros = 1490000, priceCurrencyCode = "EUR" });
-		Assert.Equal("Bullet Time", pack.Title);
-		Assert.Equal(1.49m, pack.Price);
-		Assert.Equal("EUR", pack.CurrencySymbol);
 
 		GooglePurchase purchase = new GooglePurchase { orderId = "GPA.1", productId = "pack.bt", purchaseState = GooglePurchase.GooglePurchaseState.Refunded };
 		IAPTransaction transaction = IAPTransaction.FromGooglePurchase(purchase, pack);

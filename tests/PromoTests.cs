@@ -200,7 +200,7 @@ public class PromoTests : IDisposable {
 	}
 
 	[Fact]
-	public void RedeemingAnotherUsersCodeFadesTheFieldAndPaysTheReward() {
+	public void RedeemingAnotherUsersCodeFadesTheFieldAndPaysTheRewardOnce() {
 		LogInAndAwaitCode();
 		uint gold = Wallet.Instance.Gold;
 
@@ -210,10 +210,14 @@ public class PromoTests : IDisposable {
 		Assert.Equal(gold + 100, Wallet.Instance.Gold);
 		StepUntil(() => promo.wdtRedeemCode.alpha < 0.1f);
 		Assert.Null(AlertTitle());
+
+		Redeem(CodeOf("another-friend"));
+		StepUntil(() => AlertTitle() == "You have already redeemed a code");
+		Assert.Equal(gold + 100, Wallet.Instance.Gold);
 	}
 
 	[Fact]
-	public void OwnUnknownOrSecondCodeIsRefusedWithTheServersMessage() {
+	public void OwnOrUnknownCodeIsRefusedWithTheServersMessage() {
 		LogInAndAwaitCode();
 		uint gold = Wallet.Instance.Gold;
 
@@ -225,12 +229,6 @@ public class PromoTests : IDisposable {
 		DismissAlert();
 		Assert.Equal(gold, Wallet.Instance.Gold);
 		Assert.False(Manager.IsPromocodeRedeemed);
-
-		Redeem(CodeOf("friend"));
-		StepUntil(() => Manager.IsPromocodeRedeemed);
-		Redeem(CodeOf("another-friend"));
-		StepUntil(() => AlertTitle() == "You have already redeemed a code");
-		Assert.Equal(gold + 100, Wallet.Instance.Gold);
 	}
 
 	[Fact]

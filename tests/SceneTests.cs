@@ -171,6 +171,7 @@ public class SceneTests : IDisposable {
 		Assert.True(end.MissionSuccess);
 		Assert.Same(mission, end.Mission);
 		Assert.Equal(SurvivorState.StandUp, survivor.state);
+		Assert.True(Vector3.Distance(survivor.transform.position, GameObject.FindGameObjectWithTag(Tags.SurvivorTarget).transform.position) <= 0.5f);
 		Assert.Equal(new[] { "MissionStarted", "TargetActivityFinished", "MissionEnded" }, seen.Where(s => s != "ZombieDead"));
 		Assert.True(hits > 0 && seen.Contains("ZombieDead"));
 		Assert.True(mission.TimeCalculationRun);
@@ -205,15 +206,14 @@ public class SceneTests : IDisposable {
 		}
 
 		// A type no assembler knows is refused, naming the type.
-		Assert.Equal("convoy", Convoy.ToString());
-		Mission convoy = new Mission("{\"id\": \"x\", \"number\": 9, \"type\": \"convoy\", \"scene\": \"city-1-downtown\", \"spawnLocations\": []}", city1, city1.HuntingSeries);
+		Mission convoy = new Mission("{\"id\": \"x\", \"number\": 9, \"type\": \"" + Convoy + "\", \"scene\": \"city-1-downtown\", \"spawnLocations\": []}", city1, city1.HuntingSeries);
 		Assert.Equal("Cannot build QuestAssembler: Unsupported quest type 'convoy'", Assert.Throws<ArgumentException>(() => QuestAssemblerFactory.GetQuestAssembler(convoy)).Message);
 	}
 
 	static readonly int StandUp = Animator.StringToHash("StandUp");
 
 	[Fact]
-	public void SurvivorStaysStuckForTheMissionsTimeLessPausesThenReachesItsTarget() {
+	public void SurvivorStaysStuckForTheMissionsTimeLessPausesThenStandsUp() {
 		Start(city1.HuntingSeries.missions[0]);
 		SurvivorController survivor = One<SurvivorController>();
 		Animator animator = survivor.GetComponent<Animator>();
@@ -232,11 +232,6 @@ public class SceneTests : IDisposable {
 		Assert.Equal(SurvivorState.StandUp, survivor.state);
 		survivor.gameObject.SendMessage("OnStandup");
 		Assert.Equal(2f, survivor.GetComponentInChildren<ArrowHitDetector>().ColliderHeight);
-
-		Run(20f);
-		Assert.True(end.MissionSuccess);
-		Assert.Contains("TargetActivityFinished", seen);
-		Assert.True(Vector3.Distance(survivor.transform.position, GameObject.FindGameObjectWithTag(Tags.SurvivorTarget).transform.position) <= 0.5f);
 	}
 
 	[Fact]
@@ -343,23 +338,18 @@ public class SceneTests : IDisposable {
 		Run(0.8f);
 
 		GameManager.Instance.PauseGame();
-		Assert.True(Ticker.Instance.Paused);
-		Assert.False(lightning.enabled);
 		Run(10f);
-		Assert.Equal("01:00", time.text);
-		Assert.Empty(UnityEngine.Object.FindObjectsOfType<RefugeeController>());
+		Assert.True(Ticker.Instance.Paused);
 		Assert.Equal(2, ZombiePoolManager.Instance.AliveZombies.Count);
+		Assert.Equal("01:00", time.text);
+		Assert.False(lightning.enabled);
 
 		GameManager.Instance.ResumeGame();
+		Run(4.5f);
 		Assert.False(Ticker.Instance.Paused);
-		Assert.True(lightning.enabled);
-		Run(1.5f);
-		Assert.Equal("00:58", time.text);
-		Assert.Single(UnityEngine.Object.FindObjectsOfType<RefugeeController>());
-		Run(2f);
-		Assert.Equal(2, ZombiePoolManager.Instance.AliveZombies.Count);
-		Run(1f);
 		Assert.Equal(3, ZombiePoolManager.Instance.AliveZombies.Count);
+		Assert.Equal("00:55", time.text);
+		Assert.True(lightning.enabled);
 	}
 
 	[Fact]

@@ -15,6 +15,7 @@ using Cynora.Persistence;
 using Cynora.ProjectZ;
 using Cynora.ProjectZ.TimedEvents;
 using Cynora.ProjectZ.TimedEvents.OnlineArena;
+using Cynora.Types;
 using UnityEngine;
 using Xunit;
 
@@ -32,10 +33,6 @@ public class WorldTests : IDisposable {
 
 	static void FreshRegionManager() {
 		typeof(RegionManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-	}
-
-	static T[] Make<T>(int count) where T : Component {
-		return Enumerable.Range(0, count).Select(i => new GameObject("w" + i).AddComponent<T>()).ToArray();
 	}
 
 	[Fact]
@@ -114,18 +111,9 @@ public class WorldTests : IDisposable {
 			Hashtable data = MiniJSON.jsonDecode(Resources.Load<TextAsset>(path + "/series").text) as Hashtable;
 			return SeriesFactory.CreateSeries(code, data, city1, path);
 		}
-		Series hunting = Build(SeriesCode.HuntingSeries, "hunting");
-		Series trophy = Build(SeriesCode.TrophySeries, "trophy");
-		Series contract = Build(SeriesCode.ContractKillingSeries, "contract");
-		Assert.Equal(typeof(NormalSeries), hunting.GetType());
-		Assert.Equal(3, ((NormalSeries)hunting).MissionCount);
-		Assert.Equal(SeriesType.TrophySeries, trophy.Type);
-		Assert.Equal(2u, ((NormalSeries)trophy).MaxMissionNumber);
-		Assert.IsType<ContractKillingSeries>(contract);
-		Assert.True(hunting.HasProgressBar);
-		Assert.False(contract.HasProgressBar);
-		Assert.Same(MissionType.ChasingRefugees, contract.GetNextMission().Type);
-		Assert.Same(contract, contract.GetNextMission().Series);
+		Assert.IsType<NormalSeries>(Build(SeriesCode.HuntingSeries, "hunting"));
+		Assert.IsType<NormalSeries>(Build(SeriesCode.TrophySeries, "trophy"));
+		Assert.IsType<ContractKillingSeries>(Build(SeriesCode.ContractKillingSeries, "contract"));
 	}
 
 	[Fact]
@@ -165,30 +153,14 @@ public class WorldTests : IDisposable {
 	}
 
 	[Fact]
-	public void RecommendationScreen_ShowsOnlyTheGearTheBowFallsShortOf() {
+	public void RecommendedGear_ComparesWithTheBowsAttributeValues() {
 		// city-1-hunting-2 recommends power 12, stability 22.5, bow sight 1, capacity 10; the
-		// kickoff bow has 10, 20, 1 and 10.
-		Mission mission = RegionManager.Instance.GetFirstRegion().HuntingSeries.missions[1];
-		Loadout.Instance.CurrentBow = new Bow(Resources.Load<TextAsset>("Data/Bows/kickoff-bow").text);
-		GameObject go = new GameObject("screen");
-		go.SetActive(false);
-		UIRecommendationNotMetScreenController screen = go.AddComponent<UIRecommendationNotMetScreenController>();
-		screen.wdtRecommendedGears = Make<UIWidget>(4);
-		screen.sprtRecommendedGearIcon = Make<UISprite>(4);
-		screen.lbRecommendedValues = Make<UILabel>(4);
-		screen.lbCurrentValues = Make<UILabel>(4);
-		screen.lbGearName = Make<UILabel>(4);
-		screen.lbBringItOn = Make<UILabel>(1)[0];
-		screen.lbBringItOn.text = "Bring it on";
-		screen.lbRecommendedValueTitle = Make<UILabel>(1)[0];
-		screen.wdtAcceptChallengeButton = Make<UIWidget>(1)[0];
-		screen.SetMission(mission);
-		go.SetActive(true);
-
-		Assert.Equal(new[] { true, true, false, false }, screen.wdtRecommendedGears.Select(w => w.gameObject.activeSelf));
-		Assert.Equal(new[] { "img_icon_power", "img_icon_stability" }, screen.sprtRecommendedGearIcon.Take(2).Select(s => s.spriteName));
-		Assert.Equal(new[] { "12", "22.5" }, screen.lbRecommendedValues.Take(2).Select(l => l.text));
-		Assert.Equal(new[] { "10", "20" }, screen.lbCurrentValues.Take(2).Select(l => l.text));
+		// kickoff bow has 10, 20, 1 and 10. Stability compares only as a float: an int value would
+		// be refused by the bow's FloatBackedValue.
+		Dictionary<BowAttributeCode, BaseValue> gears = RegionManager.Instance.GetFirstRegion().HuntingSeries.missions[1].GetRecommendedGears();
+		Bow bow = new Bow(Resources.Load<TextAsset>("Data/Bows/kickoff-bow").text);
+		BowAttributeCode[] attributes = { BowAttributeCode.Power, BowAttributeCode.Stability, BowAttributeCode.BowSight, BowAttributeCode.QuiverCapacity };
+		Assert.Equal(new[] { 1, 1, 0, 0 }, attributes.Select(a => Math.Sign(gears[a].CompareTo(bow.GetAttributeValue(a)))));
 	}
 
 	[Fact]

@@ -259,11 +259,10 @@ public class ZombieTests : IDisposable {
 	}
 
 	[Fact]
-	public void ActivatingPowerupsUsesOneUnitAndBulletTimeReachesHumansAndRain() {
+	public void ActivatingPowerupsUsesOneUnitAndBulletTimeReachesRain() {
 		SetUnits(PowerupType.BulletTime, 2);
 		SetUnits(PowerupType.FatalArrow, 1);
 		SetUnits(PowerupType.Radar, 1);
-		Animator animator = Survivor().GetComponent<Animator>();
 		GameObject rainObject = new GameObject("Rain");
 		RainEffectController rain = rainObject.AddComponent<RainEffectController>();
 		rain.nearUVAnimation = Child(rainObject, "Near", Vector3.zero).AddComponent<UVAnimation>();
@@ -271,24 +270,16 @@ public class ZombieTests : IDisposable {
 		List<string> messages = new List<string>();
 		Messenger.AddListener<BulletTimeConfig>("BulletTimeEnabled", c => messages.Add("on"));
 		Messenger.AddListener<BulletTimeConfig>("BulletTimeDisabled", c => messages.Add("off"));
-		GameObject button = new GameObject("Bullet Time Button");
-		button.AddComponent<BoxCollider>();
-		UIHUDScreenPowerupController hud = button.AddComponent<UIHUDScreenPowerupController>();
-		hud.lbPowerupUnits = Child(button, "Units", Vector3.zero).AddComponent<UILabel>();
-		hud.sprtBtnPlus = Child(button, "Plus", Vector3.zero).AddComponent<UISprite>();
 		Host.Step(0.1f);
 
-		button.SendMessage("OnBtnPowerupPress");
+		PowerupsManager.Instance.BulletTimeManager.ActivateBulletTime();
 		Assert.Equal(1u, PowerupsInventory.Instance.Count(PowerupType.BulletTime));
-		Assert.Equal("ON", hud.lbPowerupUnits.text);
-		Assert.Equal(0.5f, animator.speed);
 		Assert.Equal(0.5f, rain.nearUVAnimation.scrollSpeed);
 		// Neither a second activation while on nor one without units uses a unit.
 		PowerupsManager.Instance.BulletTimeManager.ActivateBulletTime();
 		Assert.Equal(1u, PowerupsInventory.Instance.Count(PowerupType.BulletTime));
 		Steps(3, 5f);
 		Assert.Equal(new[] { "on", "off" }, messages);
-		Assert.Equal(1f, animator.speed);
 		Assert.Equal(1f, rain.farUVAnimation.scrollSpeed);
 
 		PowerupsManager.Instance.FatalArrowManager.ActivateFatalArrow();

@@ -1,27 +1,21 @@
 /*
- * Stand-in for the engine's Animator: keeps the parameters it is given (readable back) and a
- * current state; plays nothing. A damped SetFloat moves the value toward the target by
- * deltaTime / dampTime of the way (at once for no damping). Root motion is none: deltaPosition
- * is zero and rootRotation is the transform's rotation.
- * Stand-in only: SetCurrentState (the state the host says is playing) and WasTriggered.
+ * Stand-in for the engine's Animator: keeps the parameters it is given (readable back); plays
+ * nothing. A damped SetFloat moves the value toward the target by deltaTime / dampTime of the
+ * way (at once for no damping). Root motion is none: deltaPosition is zero and rootRotation is
+ * the transform's rotation. No state plays: the current state's hash is 0, never in transition.
+ * Stand-in only: WasTriggered.
  */
 using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine {
 	public struct AnimatorStateInfo {
-		internal int hash;
-
-		public int fullPathHash {
-			get { return hash; }
-		}
+		public int fullPathHash { get; }
 	}
 
 	public class Animator : Behaviour {
 		readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
 		readonly HashSet<int> triggers = new HashSet<int>();
-		int stateHash;
-		bool inTransition;
 
 		public float speed { get; set; } = 1f;
 
@@ -42,10 +36,6 @@ namespace UnityEngine {
 		}
 
 		public void SetInteger(int id, int value) {
-			parameters[id] = value;
-		}
-
-		public void SetFloat(int id, float value) {
 			parameters[id] = value;
 		}
 
@@ -74,17 +64,12 @@ namespace UnityEngine {
 			return triggers.Contains(id);
 		}
 
-		public void SetCurrentState(int fullPathHash, bool inTransition = false) {
-			stateHash = fullPathHash;
-			this.inTransition = inTransition;
-		}
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
-			return new AnimatorStateInfo { hash = stateHash };
+			return new AnimatorStateInfo();
 		}
 
 		public bool IsInTransition(int layerIndex) {
-			return inTransition;
+			return false;
 		}
 	}
 }

@@ -65,11 +65,10 @@ namespace UnityEngine {
 		}
 	}
 
-	// Host.Step sets time and deltaTime (the step scaled by timeScale).
+	// Host.Step sets time and deltaTime.
 	public static class Time {
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float timeScale { get; set; } = 1f;
 	}
 
 	// The setters are stand-in only: the host picks the screen size.
@@ -108,17 +107,12 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None = 0,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		C = 99
 	}
 
 	public static class Debug {
 		public static void Log(object message) {
 			Console.WriteLine(message);
-		}
-
-		public static void LogWarning(object message) {
-			Console.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message) {
@@ -135,7 +129,7 @@ namespace UnityEngine {
 	}
 
 	public enum QualityLevel {
-		Fastest, Fast, Simple, Good, Beautiful, Fantastic
+		Simple = 2, Good = 3
 	}
 
 	public static class QualitySettings {
@@ -145,7 +139,7 @@ namespace UnityEngine {
 	}
 
 	public enum AndroidActivityIndicatorStyle {
-		DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3
+		Large = 0
 	}
 
 	// Stand-in only: ActivityIndicatorRunning tells whether the indicator is showing.

@@ -13,9 +13,6 @@ namespace UnityEngine {
 		internal bool inWorld;
 		bool active = true;
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) : this(name, true) {
 		}
 
@@ -90,10 +87,6 @@ namespace UnityEngine {
 
 		public Component GetComponent(Type type) {
 			return components.FirstOrDefault(c => type.IsInstanceOfType(c));
-		}
-
-		public T[] GetComponents<T>() {
-			return components.OfType<T>().ToArray();
 		}
 
 		public T GetComponentInChildren<T>() {

@@ -38,7 +38,7 @@ namespace UnityEngine {
 
 		public static void Step(float deltaTime) {
 			frame++;
-			Time.deltaTime = deltaTime * Time.timeScale;
+			Time.deltaTime = deltaTime;
 			Time.time += Time.deltaTime;
 			Input.BeginFrame();
 			foreach (Behaviour b in Behaviours()) {
@@ -106,7 +106,6 @@ namespace UnityEngine {
 			frame = 0;
 			Time.time = 0f;
 			Time.deltaTime = 0f;
-			Time.timeScale = 1f;
 			Input.Clear();
 			Screen.width = Screen.DefaultWidth;
 			Screen.height = Screen.DefaultHeight;

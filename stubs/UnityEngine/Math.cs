@@ -7,21 +7,6 @@ using System;
 
 namespace UnityEngine {
 	public struct Vector2 {
-		public float x;
-		public float y;
-
-		public Vector2(float x, float y) {
-			this.x = x;
-			this.y = y;
-		}
-
-		public static Vector2 zero {
-			get { return new Vector2(0f, 0f); }
-		}
-
-		public override string ToString() {
-			return string.Format("({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3 {
@@ -33,9 +18,6 @@ namespace UnityEngine {
 			this.x = x;
 			this.y = y;
 			this.z = z;
-		}
-
-		public Vector3(float x, float y) : this(x, y, 0f) {
 		}
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
@@ -63,10 +45,6 @@ namespace UnityEngine {
 			return (a - b).magnitude;
 		}
 
-		public static float Dot(Vector3 a, Vector3 b) {
-			return a.x * b.x + a.y * b.y + a.z * b.z;
-		}
-
 		public static Vector3 Cross(Vector3 a, Vector3 b) {
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		}
@@ -75,21 +53,9 @@ namespace UnityEngine {
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
-			return a + (b - a) * Mathf.Clamp01(t);
-		}
-
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-		}
-
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
 		public static bool operator ==(Vector3 a, Vector3 b) {
@@ -144,31 +110,6 @@ namespace UnityEngine {
 			return Euler(euler.x, euler.y, euler.z);
 		}
 
-		public Vector3 eulerAngles {
-			get {
-				float m12 = 2f * (y * z - x * w);
-				float m02 = 2f * (x * z + y * w), m22 = 1f - 2f * (x * x + y * y);
-				float m10 = 2f * (x * y + z * w), m11 = 1f - 2f * (x * x + z * z);
-				float m00 = 1f - 2f * (y * y + z * z), m20 = 2f * (x * z - y * w);
-				float ex = (float)Math.Asin(Mathf.Clamp(-m12, -1f, 1f));
-				float ey, ez;
-				if (Math.Abs(m12) < 0.9999f) {
-					ey = (float)Math.Atan2(m02, m22);
-					ez = (float)Math.Atan2(m10, m11);
-				} else {
-					ey = (float)Math.Atan2(-m20, m00);
-					ez = 0f;
-				}
-				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
-			}
-			set { this = Euler(value); }
-		}
-
-		static float Deg(float radians) {
-			float d = radians * Mathf.Rad2Deg % 360f;
-			return d < 0f ? d + 360f : d;
-		}
-
 		public static Quaternion LookRotation(Vector3 forward) {
 			return LookRotation(forward, Vector3.up);
 		}
@@ -219,43 +160,19 @@ namespace UnityEngine {
 			Vector3 t = Vector3.Cross(u, v) * 2f;
 			return v + t * q.w + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) {
-			return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
-		}
-
-		public static bool operator !=(Quaternion a, Quaternion b) {
-			return !(a == b);
-		}
-
-		public override bool Equals(object other) {
-			return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-		}
-
-		public override int GetHashCode() {
-			return HashCode.Combine(x, y, z, w);
-		}
-
-		public override string ToString() {
-			return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-		}
 	}
 
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
 
 		public static bool Approximately(float a, float b) {
 			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
 		}
 
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
@@ -316,18 +233,9 @@ namespace UnityEngine {
 		public Color(float r, float g, float b) : this(r, g, b, 1f) {
 		}
 
-		public static Color red { get { return new Color(1f, 0f, 0f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f); } }
-		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f); } }
-		public static Color white { get { return new Color(1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public override string ToString() {
-			return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 
 	public struct Rect {
@@ -357,10 +265,6 @@ namespace UnityEngine {
 
 		public override int GetHashCode() {
 			return HashCode.Combine(x, y, width, height);
-		}
-
-		public override string ToString() {
-			return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 		}
 	}
 }

@@ -18,11 +18,6 @@ namespace UnityEngine {
 			get { return gameObjectRef.transform; }
 		}
 
-		public string tag {
-			get { return gameObjectRef.tag; }
-			set { gameObjectRef.tag = value; }
-		}
-
 		public bool CompareTag(string tag) {
 			return gameObjectRef.CompareTag(tag);
 		}
@@ -121,10 +116,6 @@ namespace UnityEngine {
 
 		public bool isDone {
 			get { return done; }
-		}
-
-		public float progress {
-			get { return done ? 1f : 0f; }
 		}
 	}
 }

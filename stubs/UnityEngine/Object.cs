@@ -60,10 +60,6 @@ namespace UnityEngine {
 			return name + " (" + GetType().FullName + ")";
 		}
 
-		public static Object Instantiate(Object original) {
-			return Clone(original, null, null);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object {
 			return (T)Clone(original, null, null);
 		}

@@ -49,11 +49,8 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { Set(Prefs.Ints, key, value); }
 		public static void SetFloat(string key, float value) { Set(Prefs.Floats, key, value); }
 		public static void SetString(string key, string value) { Set(Prefs.Strings, key, value); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(Prefs.Ints, key, defaultValue); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Get(Prefs.Floats, key, defaultValue); }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(Prefs.Strings, key, defaultValue); }
 
 		public static bool HasKey(string key) {

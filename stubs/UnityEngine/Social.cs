@@ -18,9 +18,7 @@ namespace UnityEngine {
 
 namespace UnityEngine.SocialPlatforms {
 	public interface ILocalUser {
-		bool authenticated { get; }
 		string id { get; }
-		string userName { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -30,14 +28,10 @@ namespace UnityEngine.SocialPlatforms {
 
 	internal class LocalPlatform : ISocialPlatform {
 		class LocalUser : ILocalUser {
-			public bool authenticated { get; private set; }
 			public string id { get; private set; } = "";
-			public string userName { get; private set; } = "";
 
 			public void Authenticate(Action<bool> callback) {
 				id = Environment.GetEnvironmentVariable("PROJECTZ_USER_ID") ?? "local-user";
-				userName = id;
-				authenticated = true;
 				if (callback != null) {
 					callback(true);
 				}

@@ -21,10 +21,6 @@ namespace UnityEngine {
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform parent) {
-			SetParent(parent, true);
-		}
-
 		public void SetParent(Transform parent, bool worldPositionStays) {
 			if (ReferenceEquals(parent, parentRef)) {
 				return;
@@ -88,7 +84,6 @@ namespace UnityEngine {
 		}
 
 		public Vector3 localEulerAngles {
-			get { return localRotation.eulerAngles; }
 			set { localRotation = Quaternion.Euler(value); }
 		}
 

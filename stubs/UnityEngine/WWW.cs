@@ -5,7 +5,6 @@
  * A coroutine can yield it.
  */
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -17,15 +16,12 @@ namespace UnityEngine {
 		string body = "";
 		string failure;
 
-		public WWW(string url) : this(url, null, null) {
+		public WWW(string url) : this(url, null) {
 		}
 
-		public WWW(string url, byte[] postData) : this(url, postData, null) {
-		}
-
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
+		public WWW(string url, byte[] postData) {
 			this.url = url;
-			Task.Run(() => Fetch(postData, headers));
+			Task.Run(() => Fetch(postData));
 		}
 
 		public string url { get; private set; }
@@ -42,20 +38,12 @@ namespace UnityEngine {
 			get { return done ? failure : null; }
 		}
 
-		async Task Fetch(byte[] postData, Dictionary<string, string> headers) {
+		async Task Fetch(byte[] postData) {
 			try {
 				var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
 				if (postData != null) {
 					request.Content = new ByteArrayContent(postData);
 					request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
-				}
-				if (headers != null) {
-					foreach (KeyValuePair<string, string> h in headers) {
-						if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null) {
-							request.Content.Headers.Remove(h.Key);
-							request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-						}
-					}
 				}
 				using (HttpResponseMessage response = await client.SendAsync(request)) {
 					body = await response.Content.ReadAsStringAsync();
