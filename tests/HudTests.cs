@@ -134,6 +134,7 @@ public class HudTests {
 		Assert.Empty(ShownOverHud());
 		Hit(zombie, head, ZombiePart.Head, 10f);
 		Assert.Same(label, Assert.Single(ShownOverHud()));
+		Assert.Contains("HEADSHOT", label.GetComponent<HUDText>().Shown);
 		Assert.Equal(1, HUDRoot.go.transform.childCount);
 
 		Host.Step(3.1f);

@@ -57,6 +57,7 @@ public class LibraryTests : IDisposable {
 		Assert.True(new IntBackedValue(5).CompareTo(new IntBackedValue(3)) > 0);
 		Assert.Equal(0, new FloatBackedValue(1.5f).CompareTo(new FloatBackedValue(1.5f)));
 		Assert.True(new FloatBackedValue(1.6f).CompareTo(new FloatBackedValue(1.5f)) > 0);
+		Assert.True(new FloatBackedValue(2.25f).CompareTo(new FloatBackedValue(2.75f)) < 0);
 		Assert.Throws<InvalidOperationException>(() => new IntBackedValue(1).CompareTo(new FloatBackedValue(1f)));
 		Assert.Throws<InvalidOperationException>(() => new FloatBackedValue(1f).CompareTo(new IntBackedValue(1)));
 	}

@@ -327,8 +327,9 @@ public class SceneTests : IDisposable {
 	}
 
 	[Fact]
-	public void PausingTheGameHoldsTickerSpawnsMissionTimerAndWeather() {
-		Start(city1.ContractKillingSeries.missions[0]);
+	public void PausingTheGameHoldsCharactersZombiesTickerSpawnsMissionTimerAndWeather() {
+		Start(city1.HuntingSeries.missions[0]);
+		SurvivorController survivor = One<SurvivorController>();
 		UILabel time = Node("time", Node("timer widget")).AddComponent<UILabel>();
 		MissionTimer timer = time.gameObject.AddComponent<MissionTimer>();
 		Node("lightning").AddComponent<Light>();
@@ -337,15 +338,25 @@ public class SceneTests : IDisposable {
 		timer.StartTimer(60f);
 		Run(0.8f);
 
+		// Stuck time "4": 0.65 s of it has run (after the assembler's 0.25 s hold).
+		Assert.False(Ticker.Instance.Paused);
 		GameManager.Instance.PauseGame();
+		Transform zombie = ZombiePoolManager.Instance.AliveZombies[0].transform;
+		Vector3 held = zombie.position;
 		Run(10f);
+		Assert.Equal(SurvivorState.Stuck, survivor.state);
+		Assert.Equal(held, zombie.position);
 		Assert.True(Ticker.Instance.Paused);
 		Assert.Equal(2, ZombiePoolManager.Instance.AliveZombies.Count);
 		Assert.Equal("01:00", time.text);
 		Assert.False(lightning.enabled);
 
 		GameManager.Instance.ResumeGame();
-		Run(4.5f);
+		Run(3f);
+		Assert.Equal(SurvivorState.Stuck, survivor.state);
+		Run(1.5f);
+		Assert.Equal(SurvivorState.StandUp, survivor.state);
+		Assert.NotEqual(held, zombie.position);
 		Assert.False(Ticker.Instance.Paused);
 		Assert.Equal(3, ZombiePoolManager.Instance.AliveZombies.Count);
 		Assert.Equal("00:55", time.text);

@@ -1,6 +1,7 @@
 /*
  * Base for the mission characters' controllers: the engine messages subclasses extend, and a
- * Paused state that Pause and Resume switch.
+ * Paused state that Pause and Resume switch. While enabled, the game's pause and resume
+ * ("GamePaused", "GameResumed") reach Pause and Resume.
  */
 using Cynora.Behaviours;
 
@@ -11,9 +12,15 @@ namespace Cynora.ProjectZ {
 
 		protected virtual void Awake() {}
 
-		protected virtual void OnEnable() {}
+		protected virtual void OnEnable() {
+			Messenger.AddListener("GamePaused", Pause);
+			Messenger.AddListener("GameResumed", Resume);
+		}
 
-		protected virtual void OnDisable() {}
+		protected virtual void OnDisable() {
+			Messenger.RemoveListener("GamePaused", Pause);
+			Messenger.RemoveListener("GameResumed", Resume);
+		}
 
 		public virtual void Pause() {
 			Paused = true;

@@ -40,6 +40,7 @@ namespace Cynora.ProjectZ
         {
             GameObject headshotText = GetNextHeadshotText();
             SetTarget(headshotText, target);
+            headshotText.GetComponentInChildren<HUDText>().Add(HEADSHOT_TEXT, Color.cyan, 1f, 10);
 
             StartCoroutine(DisableHeadshotText(headshotText));
         }
@@ -71,10 +72,6 @@ namespace Cynora.ProjectZ
             go.layer = LayerMask.NameToLayer(LAYER_2D_UI_NAME);
             HeadshotTextList.Add(go);
             go.AddComponent<UIFollowTarget>();
-            HUDText hudText = go.GetComponentInChildren<HUDText>();
-            // The text entry is added only when a label is created; a reused label is reactivated
-            // and retargeted but gets no new Add call.
-            hudText.Add(HEADSHOT_TEXT, Color.cyan, 1f, 10);
             return go;
         }
 

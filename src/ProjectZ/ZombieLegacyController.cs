@@ -4,7 +4,7 @@
  * attackInterval seconds while both live. A hit lowers its health and is announced as
  * "OnZombieHit" from the hit part; at zero health it stops for good and announces "ZombieDead".
  * Bullet time and kill cam scale its movement the way AbstractHumanController scales a human's
- * animator: each change is applied once and undone by the same factor.
+ * animator: each change is applied once and undone by the same factor. The game's pause holds it.
  */
 using System.Collections;
 using Cynora.Behaviours;
@@ -44,6 +44,8 @@ namespace Cynora.ProjectZ {
 			Messenger.AddListener<KillCamOptions>( "KillCamEnd", OnKillCamEnd );
 			Messenger.AddListener<BulletTimeConfig>( "BulletTimeEnabled", OnBulletTimeEnabled );
 			Messenger.AddListener<BulletTimeConfig>( "BulletTimeDisabled", OnBulletTimeDisabled );
+			Messenger.AddListener( "GamePaused", Pause );
+			Messenger.AddListener( "GameResumed", Resume );
 		}
 
 		private void Start() {
@@ -110,6 +112,16 @@ namespace Cynora.ProjectZ {
 			locomotionController.Pause();
 		}
 
+		/// <summary>
+		/// A dead zombie, or one stopped at its target, stays where it is.
+		/// </summary>
+		public void Resume() {
+			paused = false;
+			if( !dead && attackTarget == null ) {
+				locomotionController.Resume();
+			}
+		}
+
 		public void Hit( ZombieHitInfo hitInfo ) {
 			if( dead ) {
 				return;
@@ -171,6 +183,8 @@ namespace Cynora.ProjectZ {
 			Messenger.RemoveListener<KillCamOptions>( "KillCamEnd", OnKillCamEnd );
 			Messenger.RemoveListener<BulletTimeConfig>( "BulletTimeEnabled", OnBulletTimeEnabled );
 			Messenger.RemoveListener<BulletTimeConfig>( "BulletTimeDisabled", OnBulletTimeDisabled );
+			Messenger.RemoveListener( "GamePaused", Pause );
+			Messenger.RemoveListener( "GameResumed", Resume );
 		}
 	}
 }

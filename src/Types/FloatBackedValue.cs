@@ -24,7 +24,7 @@ namespace Cynora.Types {
 				return 0;
 			}
 
-			return Mathf.CeilToInt( this.value - floatBackedValue.value );
+			return this.value.CompareTo( floatBackedValue.value );
 		}
 	}
 }
