@@ -227,6 +227,8 @@ public class HudTests {
 
 		GoogleIAB.SetNextPurchasePaid();
 		UnityPersistentSingleton<IAPManager>.Instance.Store.PurchaseItem(pack);
+		Host.Step(0.1f);
+		Host.Step(0.1f);
 		Assert.Equal(pack.FatalArrowUnits.ToString(), fatalArrow.lbPowerupUnits.text);
 		Assert.True(fatalArrow.lbPowerupUnits.gameObject.activeSelf);
 		Assert.False(fatalArrow.sprtBtnPlus.gameObject.activeSelf);
@@ -447,6 +449,7 @@ public class HudTests {
 		IAPManager iap = UnityPersistentSingleton<IAPManager>.Instance;
 		PowerupsPack combo = iap.Assets.PowerupsPacks.Find(p => p.ProductIdentifier == "powerups.combo");
 
+		Host.Step(0.1f);
 		Assert.True(iap.Store.Ready);
 		Assert.Equal(1.99m, combo.Price);
 
@@ -455,6 +458,8 @@ public class HudTests {
 		iap.Store.PurchaseItem(combo);
 		GoogleIAB.SetNextPurchasePaid();
 		iap.Store.PurchaseItem(combo);
+		Host.Step(0.1f);
+		Host.Step(0.1f);
 		// The unpaid purchase added nothing: only the paid one's two units of each.
 		Assert.Equal(System.Array.ConvertAll(before, n => n + 2), System.Array.ConvertAll(types, t => PowerupsInventory.Instance.Count(t)));
 	}

@@ -363,24 +363,36 @@ public class LibraryTests : IDisposable {
 		List<string> events = new List<string>();
 		store.PurchaseSucceeded += (s, t) => events.Add("bought " + t.Item.ProductIdentifier);
 		store.PurchaseCancelled += (s, message) => events.Add("cancelled");
+		// The plugin answers on a later frame.
+		Assert.False(store.Ready);
+		Host.Step(0.1f);
 		Assert.True(store.Ready);
 
 		GoogleIAB.AddSkuDetails(new GoogleSkuInfo { productId = "pack.bt", title = "Bullet Time (Zombie Game)", priceAmountMicros = 2990000, priceCurrencyCode = "USD" });
 		store.RefreshAssets();
+		Host.Step(0.1f);
 		Assert.Equal(2.99m, consumable.Price);
 		Assert.Equal("Bullet Time", consumable.Title);
 		Assert.Equal(0.99m, nonConsumable.Price);
 
+		// A bought consumable settles once the store has consumed it, a frame later.
 		store.PurchaseItem(consumable);
 		GoogleIAB.SetNextPurchasePaid();
 		store.PurchaseItem(consumable);
 		GoogleIAB.SetNextPurchasePaid();
 		store.PurchaseItem(nonConsumable);
-		Assert.Equal(new[] { "cancelled", "bought pack.bt", "bought pack.nc" }, events);
+		Host.Step(0.1f);
+		Assert.Equal(new[] { "cancelled", "bought pack.nc" }, events);
+		Host.Step(0.1f);
+		Assert.Equal(new[] { "cancelled", "bought pack.nc", "bought pack.bt" }, events);
 
-		// The consumable was used up at the store; the non-consumable stays owned.
-		GoogleIAB.AddSkuDetails(new GoogleSkuInfo { productId = "pack.nc", title = "Owned", priceAmountMicros = 0 });
+		// A second refresh takes the new prices; the consumable was used up at the store and the
+		// non-consumable stays owned.
+		GoogleIAB.AddSkuDetails(new GoogleSkuInfo { productId = "pack.bt", title = "Bullet Time", priceAmountMicros = 1490000 });
 		store.RefreshAssets();
-		Assert.Equal(new[] { "cancelled", "bought pack.bt", "bought pack.nc" }, events);
+		Host.Step(0.1f);
+		Host.Step(0.1f);
+		Assert.Equal(1.49m, consumable.Price);
+		Assert.Equal(new[] { "cancelled", "bought pack.nc", "bought pack.bt" }, events);
 	}
 }

@@ -2,10 +2,12 @@
  * Stand-in for the Google billing plugin's GoogleIAB: the store the game talks to on Android.
  * It takes no payment: every purchase is cancelled unless a test's own call to
  * SetNextPurchasePaid() lets the next one through. Bought products stay owned until consumed.
+ * Like the plugin, it answers each call on a later frame (Host.Step), through GoogleIABManager.
  * Stand-in only: AddSkuDetails (product details the store holds), SetNextPurchasePaid, Reset.
  */
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class GoogleIAB {
 	const int ResponseUserCancelled = 1;
@@ -15,7 +17,7 @@ public static class GoogleIAB {
 	static bool nextPurchasePaid;
 
 	public static void init(string publicKey) {
-		GoogleIABManager.RaiseBillingSupported();
+		Host.Later(GoogleIABManager.RaiseBillingSupported);
 	}
 
 	public static void queryInventory(string[] skus) {
@@ -27,12 +29,13 @@ public static class GoogleIAB {
 			}
 		}
 		// A copy: the game consumes owned purchases while it walks the list.
-		GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(owned), found);
+		List<GooglePurchase> purchases = new List<GooglePurchase>(owned);
+		Host.Later(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, found));
 	}
 
 	public static void purchaseProduct(string sku) {
 		if (!nextPurchasePaid) {
-			GoogleIABManager.RaisePurchaseFailed("Purchase of " + sku + " cancelled: no payment made", ResponseUserCancelled);
+			Host.Later(() => GoogleIABManager.RaisePurchaseFailed("Purchase of " + sku + " cancelled: no payment made", ResponseUserCancelled));
 			return;
 		}
 		nextPurchasePaid = false;
@@ -41,17 +44,17 @@ public static class GoogleIAB {
 		purchase.productId = sku;
 		purchase.purchaseState = GooglePurchase.GooglePurchaseState.Purchased;
 		owned.Add(purchase);
-		GoogleIABManager.RaisePurchaseSucceeded(purchase);
+		Host.Later(() => GoogleIABManager.RaisePurchaseSucceeded(purchase));
 	}
 
 	public static void consumeProduct(string sku) {
 		GooglePurchase purchase = owned.Find(p => p.productId == sku);
 		if (purchase == null) {
-			GoogleIABManager.RaiseConsumePurchaseFailed("Cannot consume " + sku + ": not owned");
+			Host.Later(() => GoogleIABManager.RaiseConsumePurchaseFailed("Cannot consume " + sku + ": not owned"));
 			return;
 		}
 		owned.Remove(purchase);
-		GoogleIABManager.RaiseConsumePurchaseSucceeded(purchase);
+		Host.Later(() => GoogleIABManager.RaiseConsumePurchaseSucceeded(purchase));
 	}
 
 	public static void AddSkuDetails(GoogleSkuInfo info) {

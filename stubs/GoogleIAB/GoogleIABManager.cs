@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Google billing plugin's GoogleIABManager: the events the store answers with.
- * GoogleIAB raises them synchronously through the internal Raise methods.
+ * GoogleIAB raises them on a later frame through the internal Raise methods.
  */
 using System;
 using System.Collections.Generic;

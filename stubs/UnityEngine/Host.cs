@@ -1,6 +1,7 @@
 /*
  * Stand-in only (no engine counterpart): the frame loop and life cycle the engine runs.
- * Step(dt) plays one frame: pending Starts, Update, coroutines, Invokes, NavMeshAgent motion,
+ * Step(dt) plays one frame: answers from outside the engine (Later), pending Starts, Update,
+ * coroutines, Invokes, NavMeshAgent motion,
  * OnAnimatorMove, LateUpdate, then due destroys. Messages (Awake, OnEnable, Start, Update,
  * LateUpdate, OnDisable, OnDestroy, OnAnimatorMove) are found by name like the engine does: the
  * most derived declaration, public or not. An exception in one is logged and the frame goes on.
@@ -26,11 +27,17 @@ namespace UnityEngine {
 		internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		internal static readonly List<Action> later = new List<Action>();
 		internal static readonly object NoArg = new object();
 		internal static int frame;
 
 		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+
+		// A plugin's answer, delivered at the start of the next frame, as the engine delivers them.
+		internal static void Later(Action answer) {
+			later.Add(answer);
+		}
 
 		public static void RegisterScene(string sceneName, Action builder) {
 			scenes[sceneName] = builder;
@@ -41,6 +48,15 @@ namespace UnityEngine {
 			Time.deltaTime = deltaTime;
 			Time.time += Time.deltaTime;
 			Input.BeginFrame();
+			Action[] answers = later.ToArray();
+			later.Clear();
+			foreach (Action answer in answers) {
+				try {
+					answer();
+				} catch (Exception e) {
+					Debug.LogException(e);
+				}
+			}
 			foreach (Behaviour b in Behaviours()) {
 				if (b.onEnabled && !b.started && !b.destroyed) {
 					b.started = true;
@@ -100,6 +116,7 @@ namespace UnityEngine {
 			world.Clear();
 			coroutines.Clear();
 			invokes.Clear();
+			later.Clear();
 			destroyQueue.Clear();
 			scenes.Clear();
 			AssetBundle.assets.Clear();
