@@ -1,10 +1,10 @@
 /*
  * Stand-in only (no engine counterpart): the frame loop and life cycle the engine runs.
  * Step(dt) plays one frame: answers from outside the engine (Later), pending Starts, Update,
- * coroutines, Invokes, NavMeshAgent motion,
- * OnAnimatorMove, LateUpdate, then due destroys. Messages (Awake, OnEnable, Start, Update,
- * LateUpdate, OnDisable, OnDestroy, OnAnimatorMove) are found by name like the engine does: the
- * most derived declaration, public or not. An exception in one is logged and the frame goes on.
+ * coroutines, Invokes, NavMeshAgent motion, OnAnimatorMove, LateUpdate, then due destroys.
+ * Messages (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnAnimatorMove) are
+ * found by name like the engine does: the most derived declaration, public or not. An exception
+ * in one is logged and the frame goes on.
  * Reset() destroys everything and clears time, coroutines, invokes, assets and scenes (tests).
  */
 using System;
@@ -27,7 +27,7 @@ namespace UnityEngine {
 		internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		internal static readonly List<Action> later = new List<Action>();
+		static readonly List<Action> later = new List<Action>();
 		internal static readonly object NoArg = new object();
 		internal static int frame;
 
