@@ -232,6 +232,15 @@ public class HudTests {
 		Assert.Equal(pack.FatalArrowUnits.ToString(), fatalArrow.lbPowerupUnits.text);
 		Assert.True(fatalArrow.lbPowerupUnits.gameObject.activeSelf);
 		Assert.False(fatalArrow.sprtBtnPlus.gameObject.activeSelf);
+
+		// Once the HUD's button is gone, a later purchase no longer reaches it.
+		Object.Destroy(fatalArrow.gameObject);
+		Host.Step(0.1f);
+		GoogleIAB.SetNextPurchasePaid();
+		UnityPersistentSingleton<IAPManager>.Instance.Store.PurchaseItem(pack);
+		Host.Step(0.1f);
+		Host.Step(0.1f);
+		Assert.Equal(pack.FatalArrowUnits.ToString(), fatalArrow.lbPowerupUnits.text);
 	}
 
 	static UIRefillEnergyScreenController RefillScreen() {
@@ -310,9 +319,11 @@ public class HudTests {
 		UIRefillEnergyScreenController screen = RefillScreen();
 		screen.gameObject.SetActive(true);
 
+		// The ad mutes the game while its video plays; the screen restores the sound after it.
+		music.mute = true;
 		screen.gameObject.SendMessage("OnVideoFinished", false);
 		Assert.Equal(3, UnityPersistentSingleton<EnergyManager>.Instance.CurrentEnergyUnits);
-		Assert.True(music.mute);
+		Assert.False(music.mute);
 		screen.gameObject.SendMessage("OnVideoFinished", true);
 		Assert.Equal(4, UnityPersistentSingleton<EnergyManager>.Instance.CurrentEnergyUnits);
 		AlertViewController alert = UnityPersistentSingleton<AlertView>.Instance.GetComponentInChildren<AlertViewController>();

@@ -281,6 +281,15 @@ public class SceneTests : IDisposable {
 		Assert.Equal("Cower", fear());
 		zombies.ForEach(z => z.transform.position = new Vector3(200f, 0f, 0f));
 
+		// Stopped and then resumed, the collector walks on.
+		SupplyCollectorLocomotionController legs = collector.GetComponent<SupplyCollectorLocomotionController>();
+		Run(0.3f);
+		Vector3 stoppedAt = collector.transform.position;
+		legs.Stop();
+		legs.Resume();
+		Host.Step(0.1f);
+		Assert.NotEqual(stoppedAt, collector.transform.position);
+
 		// The engine's trigger contacts and the pickup animation's events.
 		var picked = new List<string>();
 		Transform hand = collector.supplyParent;

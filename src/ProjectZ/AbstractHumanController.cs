@@ -121,6 +121,11 @@ namespace Cynora.ProjectZ
 
 		public virtual void HitByArrow(GameObject arrow)
 		{
+			if (!Alive)
+			{
+				return;
+			}
+
             // An arrow kills outright, whatever health remains.
             Die(arrow, TargetDeathReason.KilledByArrow);
 		}

@@ -1,6 +1,6 @@
 /*
- * The game's audio, over every audio source in the scenes: Stop silences them all, MuteAudio
- * mutes them.
+ * The game's audio, over every audio source in the scenes: Stop silences them all, UnmuteAudio
+ * unmutes them.
  */
 using UnityEngine;
 using Cynora.Behaviours;
@@ -13,9 +13,9 @@ namespace Cynora.ProjectZ {
 			}
 		}
 
-		public void MuteAudio() {
+		public void UnmuteAudio() {
 			foreach (AudioSource source in FindObjectsOfType<AudioSource>()) {
-				source.mute = true;
+				source.mute = false;
 			}
 		}
 	}

@@ -152,6 +152,7 @@ namespace Cynora.ProjectZ
         /// locomotion, so no further trips or fear updates run.
         /// </summary>
         protected override void Die(GameObject attacker, TargetDeathReason deathReason) {
+            base.Die(attacker, deathReason);
             animator.enabled = false;
             Messenger.Broadcast<TargetDeathEventArgs>("TargetKilled", new TargetDeathEventArgs(deathReason, attacker));
             locomotionController.enabled = false;

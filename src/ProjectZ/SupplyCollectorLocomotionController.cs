@@ -66,6 +66,7 @@ namespace Cynora.ProjectZ
 		public void Resume() {
             paused = false;
             agent.enabled = true;
+            agent.Resume();
             
             StartCoroutine("UpdateDestination");
         }
@@ -107,6 +108,8 @@ namespace Cynora.ProjectZ
             // agent's stoppingDistance.
             if (Vector3.Distance(myTransform.position, target.position) <= stoppingDistance)
                 agent.Stop();
+            else
+                agent.Resume();
 
             if (AgentDone()) {
                 locomotion.Update (0, 0);

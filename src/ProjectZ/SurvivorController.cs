@@ -29,10 +29,10 @@ namespace Cynora.ProjectZ
         public SurvivorState state;
 
         /// <summary>
-        /// Seconds to stay stuck: the mission's stuckTime entry, or 10 if that entry is absent. It
-        /// keeps its previous value when the mission has no specifics at all.
+        /// Seconds to stay stuck: the mission's stuckTime entry, or 10 if that entry is absent or
+        /// the mission has no specifics at all.
         /// </summary>
-        private float stuckTime;
+        private float stuckTime = DEFAULT_STUCK_TIME;
 
         private Transform target;
         private SurvivorLocomotionController locomotionController;

@@ -13,8 +13,8 @@ namespace Cynora.ProjectZ
         private static readonly int DIRECTION_PARAM = Animator.StringToHash("Direction");
         
         private static readonly int LOCOMOTION_IDLE = Animator.StringToHash("Locomotion.Idle");
-        private static readonly int LOCOMOTION_MOVE = Animator.StringToHash("Move");
-        private static readonly int LOCOMOTION_WALK = Animator.StringToHash("Walk");
+        private static readonly int LOCOMOTION_MOVE = Animator.StringToHash("Locomotion.Move");
+        private static readonly int LOCOMOTION_WALK = Animator.StringToHash("Locomotion.Walk");
         
         private Animator animator;
         private float previousAngularSpeed;

@@ -110,7 +110,7 @@ namespace Cynora.ProjectZ
         {
             if (Paused)
                 return;
-            foreach (TickableState tickableState in tickables)
+            foreach (TickableState tickableState in tickables.ToArray())
             {
                 if (tickableState.stopWatch.Paused)
                     continue;

@@ -44,6 +44,13 @@ namespace Cynora.ProjectZ
             iapManager.Store.PurchaseSucceeded += OnPurchaseSucceeded;
         }
 
+        private void OnDestroy()
+        {
+            // The store outlives the HUD, so its handler leaves with this button.
+            if (iapManager != null)
+                iapManager.Store.PurchaseSucceeded -= OnPurchaseSucceeded;
+        }
+
         private void SetPowerupUnits(string text)
         {
             lbPowerupUnits.text = text;

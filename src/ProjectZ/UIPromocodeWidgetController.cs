@@ -197,6 +197,7 @@ namespace Cynora.ProjectZ
         void OnBtnRedeemCodePress()
         {
             Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
+            Handheld.StartActivityIndicator();
             // The typed code is sent as the label's text, along with the user IDs from
             // PromocodeManager; the result arrives through RedeemSucceeded or RedeemFailed.
             PromocodeProvider.Instance.Redeem(promocodeManager.GetUserIds(), lbRedeemCode.text);
@@ -231,6 +232,7 @@ namespace Cynora.ProjectZ
         private void OnRedeemFailed(List<string> userIds, string errorMessage)
         {
             UnityPersistentSingleton<Cynora.GUI.AlertView.AlertView>.Instance.Init(Localization.Get(errorMessage), null, Localization.Get("Ok").ToUpper());
+            Handheld.StopActivityIndicator();
         }
 
         private void StopLoading()

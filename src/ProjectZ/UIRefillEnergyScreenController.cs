@@ -104,7 +104,7 @@ namespace Cynora.ProjectZ
 		void OnVideoFinished (bool isShown)
 		{
 			// Only a shown video grants one unit, shows the alert and closes the screen. Audio is
-			// muted in either case.
+			// unmuted in either case.
 			if (isShown) 
 			{
 				UnityPersistentSingleton<EnergyManager>.Instance.RefillEnergy (1);
@@ -112,7 +112,7 @@ namespace Cynora.ProjectZ
 				Messenger.Broadcast<AdLocation>("VideoWatched", AdLocation.Energy);
 				gameObject.SetActive (false);
 			}
-            UnityPersistentSingleton<AudioManager>.Instance.MuteAudio();
+            UnityPersistentSingleton<AudioManager>.Instance.UnmuteAudio();
 		}
 
 		void OnAltertViewClick (int buttonIndex)
