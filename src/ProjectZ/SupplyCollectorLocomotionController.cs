@@ -66,7 +66,6 @@ namespace Cynora.ProjectZ
 		public void Resume() {
             paused = false;
             agent.enabled = true;
-            agent.Resume();
             
             StartCoroutine("UpdateDestination");
         }
