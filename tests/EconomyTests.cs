@@ -126,14 +126,14 @@ public class EconomyTests : IDisposable {
 		// 3600 s priced at 20 gold in the data.
 		BowComponentSpeedupData fromData = bow.GetUpgrade(BowComponentCode.BowString, 2).BuildData;
 
-		Assert.False(fromDuration.BaseSpeedupCostOverriden);
+		Assert.False(fromDuration.BaseSpeedupCostOverridden);
 		Assert.Equal(5u, fromDuration.BaseSpeedupCost.Gold);
 		Assert.Equal(8u, bow.GetUpgrade(BowComponentCode.Nock, 1).BuildData.BaseSpeedupCost.Gold);
 		Assert.Equal(4u, fromDuration.GetDeprecatedSpeedupCost(TimeSpan.FromMinutes(7)).Gold);
 		Assert.Equal(0u, fromDuration.GetDeprecatedSpeedupCost(TimeSpan.FromMinutes(-3)).Gold);
 		Assert.Equal(5u, fromDuration.GetDeprecatedSpeedupCost(TimeSpan.FromHours(2)).Gold);
 
-		Assert.True(fromData.BaseSpeedupCostOverriden);
+		Assert.True(fromData.BaseSpeedupCostOverridden);
 		Assert.Equal(20u, fromData.BaseSpeedupCost.Gold);
 		Assert.Equal(4u, fromData.GetDeprecatedSpeedupCost(TimeSpan.FromMinutes(10)).Gold);
 		Assert.Equal(0u, fromData.GetDeprecatedSpeedupCost(TimeSpan.FromMinutes(-1)).Gold);

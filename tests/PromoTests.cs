@@ -101,7 +101,7 @@ public class PromoTests : IDisposable {
 	void LogInAndAwaitCode() {
 		screen.gameObject.SetActive(true);
 		login.gameObject.SendMessage("OnBtnLogInPress");
-		StepUntil(() => Manager.IsPromocodeAvalaible);
+		StepUntil(() => Manager.IsPromocodeAvailable);
 	}
 
 	string Server(string path, string form = null) {
@@ -176,7 +176,7 @@ public class PromoTests : IDisposable {
 		Assert.False(promo.wdtShareBtn.GetComponent<BoxCollider>().enabled);
 		Assert.False(promo.wdtRedeemCode.gameObject.activeSelf);
 
-		StepUntil(() => Manager.IsPromocodeAvalaible);
+		StepUntil(() => Manager.IsPromocodeAvailable);
 		string code = CodeOf(Social.localUser.id);
 		Assert.Equal(code, promo.lbPromocode.text);
 		Assert.Equal("Share your code " + code + ": a friend who redeems it gets 100 gold and you get 50 gold", promo.lbShareCodeInstruction.text);
@@ -240,7 +240,7 @@ public class PromoTests : IDisposable {
 		StepUntil(() => AlertTitle() == "Could not reach the promo code server. Please try again later");
 		Assert.Equal("OK", AlertView.Instance.GetComponentInChildren<AlertViewController>().buttonTitles[0]);
 		Assert.False(Handheld.ActivityIndicatorRunning);
-		Assert.False(Manager.IsPromocodeAvalaible);
+		Assert.False(Manager.IsPromocodeAvailable);
 		Assert.False(promo.wdtShareBtn.GetComponent<BoxCollider>().enabled);
 	}
 }

@@ -192,7 +192,7 @@ public class WorldTests : IDisposable {
 		Assert.Equal("21", fetched.Id);
 		Assert.Equal("abc", fetched.Name);
 		Assert.Equal(234, fetched.Rank);
-		Assert.Equal(455, fetched.Tropies);
+		Assert.Equal(455, fetched.Trophies);
 		Assert.Same(updated, manager.OnlineEventUser);
 		Assert.Equal(20, rewards.AvailableRewards[EventRewardType.Cash]);
 		Assert.Equal(40, rewards.AvailableRewards[EventRewardType.Gold]);
@@ -219,8 +219,8 @@ public class WorldTests : IDisposable {
 		OnlineArenaGame game = new OnlineArenaGame();
 		Assert.Equal(4, game.GetTierForTrophies(230));
 		Assert.Equal(10, game.GetTierForTrophies(5000));
-		Assert.Equal(200, game.GetTrophiesRequiredToUnlockTeir(4));
-		Assert.Equal(0, game.GetTrophiesRequiredToUnlockTeir(11));
+		Assert.Equal(200, game.GetTrophiesRequiredToUnlockTier(4));
+		Assert.Equal(0, game.GetTrophiesRequiredToUnlockTier(11));
 		Assert.Equal(30, game.GetTrophiesGainedOnWin(10));
 		Assert.Equal(0, game.GetTrophiesGainedOnWin(11));
 

@@ -7,11 +7,11 @@ namespace Cynora.IAP {
 		public IAPTransaction() {
 		}
 		
-		public static IAPTransaction Build(IAPItem item, string transactionIdentifier, int quanity, IAPTransactionState state) {
+		public static IAPTransaction Build(IAPItem item, string transactionIdentifier, int quantity, IAPTransactionState state) {
 			IAPTransaction transaction = new IAPTransaction();
 			transaction.Item = item;
 			transaction.TransactionIdentifier = transactionIdentifier;
-			transaction.Quantity = quanity;
+			transaction.Quantity = quantity;
 			transaction.State = state;
 			return transaction;
 		}

@@ -11,14 +11,14 @@ namespace Cynora.ProjectZ
     {
 	    void OnTriggerEnter(Collider otherCollider) 
         {
-            var survivor = transform.GetComponentUpInHeirarchy<SurvivorController>();
+            var survivor = transform.GetComponentUpInHierarchy<SurvivorController>();
             var lastPatientZero = (survivor.state == SurvivorState.Limp) ? true : false;
 
-            if (otherCollider.transform.CompareTagUpInHeirarchy(Tags.Zombie))
+            if (otherCollider.transform.CompareTagUpInHierarchy(Tags.Zombie))
             {
-                var zombieController = otherCollider.transform.GetComponentUpInHeirarchy<ZombieLegacyController>();
+                var zombieController = otherCollider.transform.GetComponentUpInHierarchy<ZombieLegacyController>();
                 if (zombieController.Alive) {
-                    zombieController.ReachedTarget(transform.GetComponentUpInHeirarchy<SurvivorController>().gameObject, lastPatientZero);
+                    zombieController.ReachedTarget(transform.GetComponentUpInHierarchy<SurvivorController>().gameObject, lastPatientZero);
                 }
             }
 	    }

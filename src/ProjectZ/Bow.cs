@@ -440,7 +440,7 @@ namespace Cynora.ProjectZ
 			IPersistentStore store = PersistentStoreFactory.GetPersistentStore();
 			// A bow that has never been used reports 1 here, the same value its first mission
 			// start will store.
-			UseCount = !store.HasKey(BuildKeyForWeaponUSeCount()) ? 1 : store.GetInt (BuildKeyForWeaponUSeCount(),0);
+			UseCount = !store.HasKey(BuildKeyForWeaponUseCount()) ? 1 : store.GetInt (BuildKeyForWeaponUseCount(),0);
 
 			LoadAttributes(bowData["attributes"] as Hashtable);
 			LoadUpgrades(bowData["upgrades"] as Hashtable);
@@ -529,10 +529,10 @@ namespace Cynora.ProjectZ
 				IPersistentStore store = PersistentStoreFactory.GetPersistentStore();
 				// The first start with no stored key writes 1; after that each start stores the
 				// previous value plus one.
-				UseCount = !store.HasKey(BuildKeyForWeaponUSeCount()) ? 1 : store.GetInt (BuildKeyForWeaponUSeCount(),0) + 1;
+				UseCount = !store.HasKey(BuildKeyForWeaponUseCount()) ? 1 : store.GetInt (BuildKeyForWeaponUseCount(),0) + 1;
 				
 	
-				store.SetInt(BuildKeyForWeaponUSeCount(), UseCount);
+				store.SetInt(BuildKeyForWeaponUseCount(), UseCount);
 				store.Save();
 			}
 		}
@@ -561,7 +561,7 @@ namespace Cynora.ProjectZ
 			return totalUnlockedUpgrades;
 		}
 		
-		string BuildKeyForWeaponUSeCount ()
+		string BuildKeyForWeaponUseCount ()
 		{
 			// The Id is followed directly by "Weapon Count", with no separator.
 			return Id + "Weapon Count";

@@ -29,11 +29,11 @@ namespace Cynora.ProjectZ
 			}
 		}
 		
-		public List<BowComponentCode> GetAssociatedComponentCodes (BowAttributeCode bowAatributeCode)
+		public List<BowComponentCode> GetAssociatedComponentCodes (BowAttributeCode bowAttributeCode)
 		{
 			// Flashlight, or any code without an entry, throws KeyNotFoundException. The returned
 			// list is the shared stored list, so changing it changes the mapping for every caller.
-			return componentsForAttribute [bowAatributeCode];
+			return componentsForAttribute [bowAttributeCode];
 		}
 		
 		private void LoadAssociatedComponents ()

@@ -20,10 +20,10 @@ namespace Cynora.ProjectZ {
 			duration = Convert.ToInt32( buildData["duration"] );
 			
 			if( buildData.ContainsKey( "speedupCost" ) ) {
-				BaseSpeedupCostOverriden = true;
+				BaseSpeedupCostOverridden = true;
 				baseSpeedUpCost = Cost.CreateFromConfigData( buildData["speedupCost"] as Hashtable );
 			} else {
-				BaseSpeedupCostOverriden = false;
+				BaseSpeedupCostOverridden = false;
 				// With no configured price, the base price is half a unit per build minute,
 				// rounded half away from zero: 3600 s gives 30, and 90 s gives 0.75, rounded to 1.
 				uint cost = (uint)Math.Round( TimeSpan.FromSeconds( duration ).TotalMinutes / 2.0, MidpointRounding.AwayFromZero );
@@ -46,12 +46,12 @@ namespace Cynora.ProjectZ {
 			get { return speedupPurchaseable; }
 		}
 		
-		public bool BaseSpeedupCostOverriden { get; private set; }
+		public bool BaseSpeedupCostOverridden { get; private set; }
 		
 		public Cost GetDeprecatedSpeedupCost ( TimeSpan timeLeft ) {
 			TimeSpan duration = TimeSpan.FromSeconds( Duration );
 			
-			float pricePerMinute = BaseSpeedupCostOverriden ? (float)baseSpeedUpCost.Gold / (float)duration.TotalMinutes : 0.5f;
+			float pricePerMinute = BaseSpeedupCostOverridden ? (float)baseSpeedUpCost.Gold / (float)duration.TotalMinutes : 0.5f;
 		
 			// Time left is clamped to 0..duration, so an overdue build costs 0. The result is
 			// rounded up: 7 minutes at 0.5 per minute gives 3.5, charged as 4.

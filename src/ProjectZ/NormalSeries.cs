@@ -56,7 +56,7 @@ namespace Cynora.ProjectZ {
 				// lost mission changes nothing in the store.
 				if (mission.Number == MaxMissionNumber) {
 					persistentStore.SetInt(BuildKeyForCurrentMission(), index);
-					persistentStore.SetBool(BuildkeyForSeriesCompletion(), true);
+					persistentStore.SetBool(BuildKeyForSeriesCompletion(), true);
 					IsCompleted = true;
 				} else {
 					persistentStore.SetInt(BuildKeyForCurrentMission(), index);
@@ -93,7 +93,7 @@ namespace Cynora.ProjectZ {
 		private bool CheckForSeriesCompletion() {
 			IPersistentStore persistentStore = PersistentStoreFactory.GetPersistentStore();
 			// Completion is judged by the key being present, not by the value stored under it.
-			if (persistentStore.HasKey(BuildkeyForSeriesCompletion())) {
+			if (persistentStore.HasKey(BuildKeyForSeriesCompletion())) {
 				return true;
 			}
 			return false;
@@ -109,7 +109,7 @@ namespace Cynora.ProjectZ {
 			return Region.Id + "_" + Id + "_currentMission";
 		}
 
-		private string BuildkeyForSeriesCompletion() {
+		private string BuildKeyForSeriesCompletion() {
 			return Region.Id + "_" + Id + "_SeriesCompletion";
 		}
 

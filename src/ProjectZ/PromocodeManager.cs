@@ -16,7 +16,7 @@ using Cynora.Utils;
 namespace Cynora.ProjectZ {
 	public class PromocodeManager : UnityPersistentSingleton<PromocodeManager> {
 		public event Action<PromocodeManager> UserIdAvailable;
-		public event Action<PromocodeManager> PromocodeAvalaible;
+		public event Action<PromocodeManager> PromocodeAvailable;
 		public event Action<PromocodeManager> PromocodeRedeemedInfoAvailable;
 
 		private string userId;
@@ -25,7 +25,7 @@ namespace Cynora.ProjectZ {
 			get { return userId != null; }
 		}
 
-		public bool IsPromocodeAvalaible {
+		public bool IsPromocodeAvailable {
 			get { return Promocode != null; }
 		}
 
@@ -62,7 +62,7 @@ namespace Cynora.ProjectZ {
 			RedeemGoldReward = Convert.ToUInt32(data["redeemGoldReward"]);
 			ShareGoldReward = Convert.ToUInt32(data["shareGoldReward"]);
 			Promocode = data["promocode"] as string;
-			DelegateUtils.SafeInvokeHandlers(PromocodeAvalaible, this);
+			DelegateUtils.SafeInvokeHandlers(PromocodeAvailable, this);
 
 			IsPromocodeRedeemed = (bool)data["redeemed"];
 			IsPromocodeRedeemedInfoAvailable = true;

@@ -19,7 +19,7 @@ namespace Cynora.ProjectZ
             Messenger.AddListener<Mission>("MissionStarted", OnMissionStart);
         }
 
-        public void UnloadSuply(GameObject supply)
+        public void UnloadSupply(GameObject supply)
         {
             var slot = GetNextSlot();
             var supplyTransform = supply.transform;

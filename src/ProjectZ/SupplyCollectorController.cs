@@ -201,8 +201,8 @@ namespace Cynora.ProjectZ
                 OnReachSupplyStack(otherCollider.GetComponent<SupplyStackController>());
             } else if (otherCollider.CompareTag(Tags.SupplyUnloadTarget)) {
                 OnReachSupplyUnloadTarget(otherCollider.gameObject);
-            } else if (otherCollider.transform.CompareTagUpInHeirarchy(Tags.Zombie)) {
-                var zombieController = otherCollider.transform.GetComponentUpInHeirarchy<ZombieLegacyController>();
+            } else if (otherCollider.transform.CompareTagUpInHierarchy(Tags.Zombie)) {
+                var zombieController = otherCollider.transform.GetComponentUpInHierarchy<ZombieLegacyController>();
                 if (zombieController.Alive) {
                     zombieController.ReachedTarget(gameObject, false);
                     attackers.Add(zombieController.gameObject);
@@ -302,14 +302,14 @@ namespace Cynora.ProjectZ
 
         /// <summary>
         /// Does nothing without a crate, so passing the target empty-handed changes nothing.
-        /// Otherwise the crate object goes to the car's UnloadSuply, the animator returns to idle,
+        /// Otherwise the crate object goes to the car's UnloadSupply, the animator returns to idle,
         /// fear flags start updating again, and the next trip begins at once.
         /// </summary>
         void OnReachSupplyUnloadTarget(GameObject supplyUnloadTarget) 
         {
             if (supply != null) {
                 var carController = supplyUnloadTarget.GetComponent<SupplyCarController>();
-                carController.UnloadSuply(supply.gameObject);
+                carController.UnloadSupply(supply.gameObject);
                 supply = null;
 
                 animator.SetBool(HAS_SUPPLY_BOOL, false);

@@ -9,7 +9,7 @@ namespace Cynora.ProjectZ {
 		/// <summary>
 		/// True when this transform or any of its parents carries the tag.
 		/// </summary>
-		public static bool CompareTagUpInHeirarchy(this Transform t, string tag) {
+		public static bool CompareTagUpInHierarchy(this Transform t, string tag) {
 			for (Transform current = t; current != null; current = current.parent) {
 				if (current.CompareTag(tag)) {
 					return true;
@@ -21,7 +21,7 @@ namespace Cynora.ProjectZ {
 		/// <summary>
 		/// The first component of type T on this transform or its nearest parent, or null.
 		/// </summary>
-		public static T GetComponentUpInHeirarchy<T>(this Transform t) where T : Component {
+		public static T GetComponentUpInHierarchy<T>(this Transform t) where T : Component {
 			for (Transform current = t; current != null; current = current.parent) {
 				T component = current.GetComponent<T>();
 				if (component != null) {

@@ -22,7 +22,7 @@ namespace Cynora.ProjectZ
         /// <summary>
         /// An entry is free exactly when its GameObject is inactive; the list only grows.
         /// </summary>
-        private List<GameObject> HeathbarList = new List<GameObject>();
+        private List<GameObject> HealthbarList = new List<GameObject>();
 
         private void Start()
         {
@@ -52,7 +52,7 @@ namespace Cynora.ProjectZ
 
         private GameObject GetNextHeadshotText()
         {
-            foreach (GameObject headshotText in HeathbarList)
+            foreach (GameObject headshotText in HealthbarList)
             {
                 if (headshotText.activeSelf)
                     continue;
@@ -64,7 +64,7 @@ namespace Cynora.ProjectZ
             // if no inactive found, create a new one - must use NGUI's AddChild to get correct scale
             GameObject go = NGUITools.AddChild(HUDRoot.go, prefabHealthbar);
             go.layer = LayerMask.NameToLayer(LAYER_2D_UI_NAME);
-            HeathbarList.Add(go);
+            HealthbarList.Add(go);
             // Unlike ShowZombieHealth, pooled instances get no HUDHealth.Add call here.
             go.AddComponent<UIFollowTarget>();
             return go;
@@ -73,7 +73,7 @@ namespace Cynora.ProjectZ
         /// <summary>
         /// Each call creates a new instance and fills its HUDHealth with the given maximum and
         /// current health. It destroys the GameObject holding HUDHealth two seconds later, and the
-        /// instance is never added to HeathbarList.
+        /// instance is never added to HealthbarList.
         /// </summary>
         private void ShowZombieHealth(Transform target, float maxHealth, float currentHealth)
         {

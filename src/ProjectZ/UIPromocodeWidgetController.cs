@@ -54,7 +54,7 @@ namespace Cynora.ProjectZ
             // open is not missed.
             RegisterForCallbacks();
 
-            if (!promocodeManager.IsPromocodeAvalaible)
+            if (!promocodeManager.IsPromocodeAvailable)
             {
                 Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
                 Handheld.StartActivityIndicator();
@@ -99,7 +99,7 @@ namespace Cynora.ProjectZ
 
         private void RegisterForCallbacks()
         {
-            promocodeManager.PromocodeAvalaible += OnPromocodeAvailable;
+            promocodeManager.PromocodeAvailable += OnPromocodeAvailable;
             promocodeManager.UserIdAvailable += OnUserIdsAvailable;
             promocodeManager.PromocodeRedeemedInfoAvailable += OnPromocodeRedeemedInfoAvailable;
             PromocodeProvider.Instance.RedeemSucceeded += OnRedeemSucceeded;
@@ -113,7 +113,7 @@ namespace Cynora.ProjectZ
         /// </summary>
         private void DeregisterForCallbacks()
         {
-            promocodeManager.PromocodeAvalaible -= OnPromocodeAvailable;
+            promocodeManager.PromocodeAvailable -= OnPromocodeAvailable;
             promocodeManager.UserIdAvailable -= OnUserIdsAvailable;
             promocodeManager.PromocodeRedeemedInfoAvailable -= OnPromocodeRedeemedInfoAvailable;
             PromocodeProvider.Instance.RedeemSucceeded -= OnRedeemSucceeded;

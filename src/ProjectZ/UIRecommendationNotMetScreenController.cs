@@ -149,7 +149,7 @@ namespace Cynora.ProjectZ
             var bow = Loadout.Instance.CurrentBow;
             var dicRecommendedGears = mission.GetRecommendedGears();
             var uiUpgradeScreenController = UnityPersistentSingleton<UIRootController>.Instance.panUpgradeScreen.GetComponent<UIUpgradeScreenController>();
-            uiUpgradeScreenController.EnableRecommededGearForQuest(mission);
+            uiUpgradeScreenController.EnableRecommendedGearForQuest(mission);
             foreach(var pair in dicRecommendedGears)
             {
                 var attributeValue = bow.GetAttributeValue(pair.Key);

@@ -14,7 +14,7 @@ namespace Cynora.Utilities {
 		/// </summary>
 		public Mission recommendedGearQuest;
 
-		public void EnableRecommededGearForQuest(Mission mission) {
+		public void EnableRecommendedGearForQuest(Mission mission) {
 			recommendedGearQuest = mission;
 		}
 	}

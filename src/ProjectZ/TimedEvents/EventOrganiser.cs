@@ -72,11 +72,11 @@ namespace Cynora.ProjectZ.TimedEvents
 
 		private TimedEvent BuildTimedEvent(TimedEventType type , Hashtable timedEventData)
         {
-			return new TimedEvent (timedEventData ["eventId"]as string, ConertToDateTime(timedEventData ["startTime"] as string),
-			                       ConertToDateTime(timedEventData ["endTime"]as string),type,System.Convert.ToBoolean(timedEventData ["isEnabled"]));
+			return new TimedEvent (timedEventData ["eventId"]as string, ConvertToDateTime(timedEventData ["startTime"] as string),
+			                       ConvertToDateTime(timedEventData ["endTime"]as string),type,System.Convert.ToBoolean(timedEventData ["isEnabled"]));
 		}
 
-		private DateTime ConertToDateTime (string dateTime)
+		private DateTime ConvertToDateTime (string dateTime)
 		{
 			// DateTime.Parse uses the current culture and throws FormatException on unreadable
 			// text, or ArgumentNullException when the field is missing.

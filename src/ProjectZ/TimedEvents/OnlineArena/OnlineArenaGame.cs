@@ -26,14 +26,14 @@ namespace Cynora.ProjectZ.TimedEvents.OnlineArena
             Initialize();
         }
 
-        public int GetTierForTrophies(int tropies)
+        public int GetTierForTrophies(int trophies)
         {
             // The tier is the number of thresholds at or below the trophy count. For example,
             // thresholds 0, 100 and 250 with 230 trophies give tier 2.
-            return unlockTierThresholds.Count(n => n <= tropies);
+            return unlockTierThresholds.Count(n => n <= trophies);
         }
 
-        public int GetTrophiesRequiredToUnlockTeir (int tierNum)
+        public int GetTrophiesRequiredToUnlockTier (int tierNum)
         {
 			// Only the upper bound is checked; a tierNum of 0 or less indexes below zero and
 			// throws ArgumentOutOfRangeException.

@@ -11,12 +11,12 @@ namespace Cynora.ProjectZ.TimedEvents.OnlineArena
 	public class OnlineArenaUserEventRecord : UserEventRecord
 	{
 
-		public OnlineArenaUserEventRecord(string id, string name, int rank, int tropies) : base(id, name, rank)
+		public OnlineArenaUserEventRecord(string id, string name, int rank, int trophies) : base(id, name, rank)
 		{
-			Tropies = tropies;
+			Trophies = trophies;
 		}
 
-		public int Tropies { get; set; }
+		public int Trophies { get; set; }
 	}
 
 }
@@ -39,7 +39,7 @@ public class OnlineArenaTest : UnityEngine.MonoBehaviour {
 		// Tier 10 equals MAX_TIER, so it passes the bound check and reads index 9 of the per-tier
 		// list.
 		UnityEngine.Debug.Log(game.GetTrophiesGainedOnWin(10));
-		UnityEngine.Debug.Log(game.GetTrophiesRequiredToUnlockTeir(4));
+		UnityEngine.Debug.Log(game.GetTrophiesRequiredToUnlockTier(4));
 
         Cynora.ProjectZ.TimedEvents.OnlineArena.OnlineArenaRewardManager rewardManager = new Cynora.ProjectZ.TimedEvents.OnlineArena.OnlineArenaRewardManager();
         System.Collections.Generic.List<int> thresholds = rewardManager.RewardThresholds;
@@ -64,17 +64,17 @@ public class OnlineArenaTest : UnityEngine.MonoBehaviour {
 
     void EventAvailable(Cynora.ProjectZ.TimedEvents.OnlineArena.OnlineArenaUserEventRecord user)
     {
-        UnityEngine.Debug.Log("User profile " + user.Tropies);
+        UnityEngine.Debug.Log("User profile " + user.Trophies);
     }
 
     void UserProfileFetched(Cynora.ProjectZ.TimedEvents.OnlineArena.OnlineArenaUserEventRecord record)
     {
-        UnityEngine.Debug.Log("User Record is " + record.Id + " " + record.Name + " " + record.Tropies);
+        UnityEngine.Debug.Log("User Record is " + record.Id + " " + record.Name + " " + record.Trophies);
     }
 
     void UpdatedUserProfile(Cynora.ProjectZ.TimedEvents.OnlineArena.OnlineArenaUserEventRecord record, Cynora.ProjectZ.Bonus bonus)
     {
-        UnityEngine.Debug.Log("User Record is " + record.Id + " " + record.Name + " " + record.Tropies + " " + bonus);
+        UnityEngine.Debug.Log("User Record is " + record.Id + " " + record.Name + " " + record.Trophies + " " + bonus);
     }
 
 }
