@@ -12,7 +12,7 @@ namespace Cynora.ProjectZ
 	    void OnTriggerEnter(Collider otherCollider) 
         {
             var survivor = transform.GetComponentUpInHierarchy<SurvivorController>();
-            var lastPatientZero = (survivor.state == SurvivorState.Limp) ? true : false;
+            var lastPatientZero = survivor.state == SurvivorState.Limp;
 
             if (otherCollider.transform.CompareTagUpInHierarchy(Tags.Zombie))
             {

@@ -36,8 +36,8 @@ namespace Cynora.ProjectZ {
 		private static string SelectRandomPrefabPath(ArrayList list) {
 			// This is a uniform pick, because the int overload of Random.Range excludes
 			// list.Count; the list needs at least one entry.
-			Hashtable prefabs = list[Random.Range(0, list.Count)] as Hashtable;
-			return prefabs["path"] as string;
+			Hashtable prefabEntry = list[Random.Range(0, list.Count)] as Hashtable;
+			return prefabEntry["path"] as string;
 		}
 
 	}

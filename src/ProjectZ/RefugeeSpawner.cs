@@ -99,12 +99,12 @@ namespace Cynora.ProjectZ {
 		/// </summary>
 		private List<RefugeeSpawnData> GetScheduledSpawns(float time) {
 			List<RefugeeSpawnData> scheduledSpawns = null;
-			foreach (RefugeeSpawnData spawnData in this.spawnData) {
-				if (spawnData.spawnTime <= time) {
+			foreach (RefugeeSpawnData spawn in spawnData) {
+				if (spawn.spawnTime <= time) {
 					if (scheduledSpawns == null) {
 						scheduledSpawns = new List<RefugeeSpawnData>();
 					}
-					scheduledSpawns.Add(spawnData);
+					scheduledSpawns.Add(spawn);
 				}
 			}
 			return scheduledSpawns;

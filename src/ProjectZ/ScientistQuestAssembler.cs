@@ -26,12 +26,12 @@ namespace Cynora.ProjectZ {
 		protected override void InstantiateProps() {
 			Transform missionParent = GameObject.Find("Mission Parent").GetComponent<Transform>();
 			Hashtable samplesInfo = quest.MissionSpecifics["samplesInfo"] as Hashtable;
-			ArrayList requiredParents = samplesInfo["requiredLocations"] as ArrayList;
+			ArrayList requiredLocations = samplesInfo["requiredLocations"] as ArrayList;
 
 			// Each name must match a child somewhere under MarkerParent; a name listed twice puts
 			// two zombies on the same marker, each with its own random prefab.
-			foreach (string markerName in requiredParents) {
-				Transform markerT = MarkerParent.FindChildRecursively(markerName).transform;
+			foreach (string markerName in requiredLocations) {
+				Transform markerT = MarkerParent.FindChildRecursively(markerName);
 				GameObject zombie = propFactory.CreateDeadZombie(quest.Region, markerT);
 				zombie.transform.parent = missionParent;
 				Props.Add(zombie);

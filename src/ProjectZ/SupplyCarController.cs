@@ -50,11 +50,11 @@ namespace Cynora.ProjectZ
 
         private bool CheckIfNeededForMission(Mission mission)
         {
-            var missionMarkerPath = mission.MissionSpecifics["markerParent"] as string;
+            var markerParentName = mission.MissionSpecifics["markerParent"] as string;
 
             // Exact, case-sensitive name match; a missing parent or a non-string entry leaves
             // nothing to match.
-            return transform.parent.name.Equals(missionMarkerPath);
+            return transform.parent.name.Equals(markerParentName);
         }
 
         void OnDestroy()

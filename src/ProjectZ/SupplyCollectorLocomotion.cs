@@ -50,7 +50,7 @@ namespace Cynora.ProjectZ
             
             // While turning on the spot, a damp time of 1000000 seconds keeps Direction
             // practically at its current value; otherwise Direction is set immediately.
-            float enableTransition = isTurning ? 1000000 : 0;
+            float directionDampTime = isTurning ? 1000000 : 0;
             
             var angularSpeed = direction / directionResponseTime;
             
@@ -60,7 +60,7 @@ namespace Cynora.ProjectZ
             previousAngularSpeed = angularSpeed;
             
             animator.SetFloat(ANGULAR_SPEED_PARAM, angularSpeed, angularSpeedDampTime, Time.deltaTime);
-            animator.SetFloat(DIRECTION_PARAM, direction, enableTransition, Time.deltaTime);
+            animator.SetFloat(DIRECTION_PARAM, direction, directionDampTime, Time.deltaTime);
         }
     }
 }

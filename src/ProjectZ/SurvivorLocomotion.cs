@@ -45,7 +45,7 @@ namespace Cynora.ProjectZ
             
             // During any transition, a damp time of 1000000 seconds keeps Direction practically
             // unchanged; outside transitions Direction is set immediately.
-            float enableTransition = inTransition ? 1000000 : 0;
+            float directionDampTime = inTransition ? 1000000 : 0;
             
             var angularSpeed = direction / directionResponseTime;
             
@@ -55,7 +55,7 @@ namespace Cynora.ProjectZ
             previousAngularSpeed = angularSpeed;
             
             animator.SetFloat(ANGULAR_SPEED_PARAM, angularSpeed, angularSpeedDampTime, Time.deltaTime);
-            animator.SetFloat(DIRECTION_PARAM, direction, enableTransition, Time.deltaTime);
+            animator.SetFloat(DIRECTION_PARAM, direction, directionDampTime, Time.deltaTime);
         }
     }
 }

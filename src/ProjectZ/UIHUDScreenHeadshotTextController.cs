@@ -78,7 +78,7 @@ namespace Cynora.ProjectZ
         private IEnumerator DisableHeadshotText(GameObject headshotText)
         {
             yield return new WaitForSeconds(3f);
-            headshotText.gameObject.SetActive(false);
+            headshotText.SetActive(false);
         }
 
         private void OnMissionStart(Mission mission)

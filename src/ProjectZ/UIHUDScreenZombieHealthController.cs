@@ -1,6 +1,6 @@
 /*
  * Shows a floating prefabHealthbar instance over a living zombie's hit part whenever the hit is on
- * any part other than HEAD. OnZombieHit filters the hit, and GetNextHeadshotText hands out an
+ * any part other than HEAD. OnZombieHit filters the hit, and GetNextHealthbar hands out an
  * inactive instance or creates one under HUDRoot.go. SetTarget pins the instance to the hit
  * transform with the 2D UI camera, and a coroutine deactivates it after three seconds, freeing it
  * for reuse. ShowZombieHealth is a separate, unpooled path that builds a fresh instance each time.
@@ -35,12 +35,12 @@ namespace Cynora.ProjectZ
             camera2D = GameObject.FindGameObjectWithTag(Tags.UICamera2D).GetComponent<Camera>();
         }
 
-        private void ShowHeadShotText(Transform target)
+        private void ShowHealthbar(Transform target)
         {
-            GameObject headshotText = GetNextHeadshotText();
-            SetTarget(headshotText, target);
+            GameObject healthbar = GetNextHealthbar();
+            SetTarget(healthbar, target);
 
-            StartCoroutine(DisableHeadshotText(headshotText));
+            StartCoroutine(DisableHealthbar(healthbar));
         }
 
         private void SetTarget(GameObject follower, Transform target)
@@ -50,15 +50,15 @@ namespace Cynora.ProjectZ
             followTarget.uiCamera = camera2D;
         }
 
-        private GameObject GetNextHeadshotText()
+        private GameObject GetNextHealthbar()
         {
-            foreach (GameObject headshotText in HealthbarList)
+            foreach (GameObject healthbar in HealthbarList)
             {
-                if (headshotText.activeSelf)
+                if (healthbar.activeSelf)
                     continue;
 
-                headshotText.SetActive(true); // must set active so that later call to GetComponentInChildren will not return null
-                return headshotText;
+                healthbar.SetActive(true); // must set active so that later call to GetComponentInChildren will not return null
+                return healthbar;
             }
 
             // if no inactive found, create a new one - must use NGUI's AddChild to get correct scale
@@ -87,10 +87,10 @@ namespace Cynora.ProjectZ
             Destroy(hudHealth.gameObject, 2f);
         }
 
-        private IEnumerator DisableHeadshotText(GameObject headshotText)
+        private IEnumerator DisableHealthbar(GameObject healthbar)
         {
             yield return new WaitForSeconds(3f);
-            headshotText.gameObject.SetActive(false);
+            healthbar.SetActive(false);
         }
 
         private void OnMissionStart(Mission mission)
@@ -105,7 +105,7 @@ namespace Cynora.ProjectZ
             if (transform.parent.gameObject.GetComponent<ZombieLegacyController>().Alive &&
                 zombiePart != ZombiePart.Head)
             {
-                ShowHeadShotText(transform);
+                ShowHealthbar(transform);
             }
         }
     }

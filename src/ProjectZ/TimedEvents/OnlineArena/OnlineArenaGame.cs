@@ -38,7 +38,7 @@ namespace Cynora.ProjectZ.TimedEvents.OnlineArena
 			// Only the upper bound is checked; a tierNum of 0 or less indexes below zero and
 			// throws ArgumentOutOfRangeException.
 			if (tierNum <= MAX_TIER)
-            	return Convert.ToInt32(this.unlockTierThresholds[tierNum - 1]);
+            	return this.unlockTierThresholds[tierNum - 1];
 			Debug.Log("Exceeded Max Tier");
 			return 0;
         }
@@ -60,14 +60,14 @@ namespace Cynora.ProjectZ.TimedEvents.OnlineArena
 			// is an array of quest numbers.
 			if (tierNum == MAX_TIER)
             {
-				Hashtable tenth = data[tierKey] as Hashtable;
-				return GetRecommendedGears(cityNum, Convert.ToInt32(tenth["to"]));
+				Hashtable maxTierData = data[tierKey] as Hashtable;
+				return GetRecommendedGears(cityNum, Convert.ToInt32(maxTierData["to"]));
 			}
             else
             {
-				ArrayList tenToFourte = data[tierKey] as ArrayList;
+				ArrayList tierQuestNumbers = data[tierKey] as ArrayList;
 				// The largest quest number in the tier's array is used; [3, 5, 4] picks quest 5.
-				return GetRecommendedGears(cityNum,tenToFourte.Cast<int>().ToList().Max());
+				return GetRecommendedGears(cityNum,tierQuestNumbers.Cast<int>().ToList().Max());
 			} 
         }
 
