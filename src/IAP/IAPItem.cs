@@ -107,7 +107,7 @@ namespace Cynora.IAP {
 		public void Update(GoogleSkuInfo skuInfo) {
 			this.Title = StripAppName(skuInfo.title);
 			this.Description = skuInfo.description;
-			this.Price = decimal.Round(Convert.ToDecimal(skuInfo.priceAmountMicros)/ new Decimal(10000000, 0, 0, false, 1) ,2); //price is in micros
+			this.Price = decimal.Round(Convert.ToDecimal(skuInfo.priceAmountMicros)/ 1000000.0m ,2); //price is in micros
 			this.CurrencySymbol = skuInfo.priceCurrencyCode;
 		}
 		

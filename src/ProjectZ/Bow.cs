@@ -326,7 +326,7 @@ namespace Cynora.ProjectZ
 					quiver.UpgradeCapacity(quiver.Capacity.Current + direction * upgrade.CapacityDelta);
 				}
 				
-				currentIndex += direction * 1;
+				currentIndex += direction;
 			}
 			
 			// Memory and the store are updated together, so the next launch replays this same
@@ -424,7 +424,7 @@ namespace Cynora.ProjectZ
 		{
 			// The subscription ties this bow to every MissionStarted event; OnMissionStart filters
 			// for the current loadout bow.
-			Messenger.AddListener<Mission>("MissionStarted", new Callback<Mission>(OnMissionStart));
+			Messenger.AddListener<Mission>("MissionStarted", OnMissionStart);
 			
 			Id = bowData["id"] as string;
 			Name = bowData["name"] as string;

@@ -55,7 +55,7 @@ namespace Cynora.ProjectZ {
 			// Region Number 2 gives city-2-prop-prefab-mappings, combined under Data,
 			// PrefabMappings and Props; Resources paths are given without a file extension.
 			string fileName = string.Format("city-{0}-prop-prefab-mappings", region.Number);
-			return string.Format(FileSystemHelper.Combine("Data", "PrefabMappings", "Props", fileName));
+			return FileSystemHelper.Combine("Data", "PrefabMappings", "Props", fileName);
 		}
 
 	}

@@ -86,7 +86,7 @@ namespace Cynora.ProjectZ {
 			// Undo the bullet time speed change before applying the kill cam slowdown
 			BulletTimeManager bulletTimeManager = UnityPersistentSingleton<PowerupsManager>.Instance.BulletTimeManager;
 			if( bulletTimeManager.IsBulletTimeEnabled ) {
-				RemoveBulletTimeEffect( UnityPersistentSingleton<PowerupsManager>.Instance.BulletTimeManager.BulletTimeConfig );
+				RemoveBulletTimeEffect( bulletTimeManager.BulletTimeConfig );
 			}
 			
 			UpdateSpeed( options.slowDownFactor );

@@ -100,7 +100,7 @@ namespace Cynora.ProjectZ
         
         void UpdateLocomotion() 
         {
-            if (!(bool)target)
+            if (!target)
                 return;
             
             // This uses the component's own stoppingDistance, while AgentDone compares against the
@@ -127,7 +127,7 @@ namespace Cynora.ProjectZ
 
         IEnumerator UpdateDestination() {
             while (true) {
-                if ((bool)target && !paused) {
+                if (target && !paused) {
                     agent.destination = target.position;
                 }
 

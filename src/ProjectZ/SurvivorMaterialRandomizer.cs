@@ -19,8 +19,7 @@ namespace Cynora.ProjectZ
 
         private bool IsRunningTutorialMission() {
             var mission = GameManager.Instance.lastMission;
-            var isTutorialMission = (mission.Series == mission.Region.TutorialSeries);
-            return isTutorialMission;
+            return mission.Series == mission.Region.TutorialSeries;
         }
     }
 }

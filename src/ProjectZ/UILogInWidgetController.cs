@@ -53,7 +53,7 @@ namespace Cynora.ProjectZ
         {
         }
 
-        void OnLogInSucceeded(UnityEngine.SocialPlatforms.ISocialPlatform user)
+        void OnLogInSucceeded(UnityEngine.SocialPlatforms.ISocialPlatform platform)
         {
             // Hiding this object runs OnDisable, which removes both listeners before the promo
             // code widget is shown.

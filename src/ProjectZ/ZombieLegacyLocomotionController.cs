@@ -154,7 +154,7 @@ namespace Cynora.ProjectZ
 
         void UpdateLocomotion() 
         {
-            if (!(bool)target)
+            if (!target)
                 return;
             if (zombiesPaused)
                 return;
@@ -181,7 +181,7 @@ namespace Cynora.ProjectZ
 
        IEnumerator UpdateDestination() {
             while (true) {
-                if ((bool)target && !zombiesPaused) {
+                if (target && !zombiesPaused) {
                     // Cheesey hack to stop zombies from getting out of sync with the player when the target follows a path
                     agent.destination = target.position + target.forward * 0.5f;
                 }

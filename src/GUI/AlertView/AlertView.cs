@@ -60,26 +60,22 @@ namespace Cynora.GUI.AlertView
 		{
 			// The prefab must carry an AlertViewController; otherwise GetComponent returns null
 			// and the caller's impl.Init throws.
-			var alertView = NGUITools.AddChild (base.gameObject, prefabOneBtnAlertView).GetComponent <AlertViewController> ();
-			return alertView;
+			return NGUITools.AddChild (base.gameObject, prefabOneBtnAlertView).GetComponent <AlertViewController> ();
 		}
 
 		private AlertViewController CreateTwoBtnAlertView ()
 		{
-			var alertView = NGUITools.AddChild (base.gameObject, prefabTwoBtnAlertView).GetComponent <AlertViewController> ();
-			return alertView;
+			return NGUITools.AddChild (base.gameObject, prefabTwoBtnAlertView).GetComponent <AlertViewController> ();
 		}
 
 		private AlertViewController CreateTwoBtnAlertViewLarge ()
 		{
-			var alertView = NGUITools.AddChild (base.gameObject, prefabTwoBtnAlertViewLarge).GetComponent <AlertViewController> ();
-			return alertView;
+			return NGUITools.AddChild (base.gameObject, prefabTwoBtnAlertViewLarge).GetComponent <AlertViewController> ();
 		}
 
 		private AlertViewController CreateThreeBtnAlertView ()
 		{
-			var alertView = NGUITools.AddChild (base.gameObject, prefabThreeBtnAlertView).GetComponent <AlertViewController> ();
-			return alertView;
+			return NGUITools.AddChild (base.gameObject, prefabThreeBtnAlertView).GetComponent <AlertViewController> ();
 		}
 
 		public void OnButtonClickRecieved (string buttonIndex)
@@ -94,7 +90,7 @@ namespace Cynora.GUI.AlertView
 		public void OnButtonClickRecieved (int buttonIndex)
 		{
 			if (onButtonClick != null) {
-				onButtonClick (Convert.ToInt32 (buttonIndex));
+				onButtonClick (buttonIndex);
 			}			
 		}
 
@@ -110,8 +106,7 @@ namespace Cynora.GUI.AlertView
 			// above panels of lower depth.
 			panel.alpha = 0;
 			panel.depth = 100;
-			AlertViewController alert = alertViewGameObject.AddComponent<AlertViewController> ();
-			return alert;
+			return alertViewGameObject.AddComponent<AlertViewController> ();
 		}
 	}
 }

@@ -40,37 +40,35 @@ namespace Cynora.ProjectZ.TimedEvents
 
         private static EventRewardType ConvertJsonKeyToRewardType(string key)
         {
-            EventRewardType none = EventRewardType.None;
-            string str = key;
-            if (str == null)
+            if (key == null)
             {
-                return none;
+                return EventRewardType.None;
             }
             // "cash" is tested first; every other name is compared in turn below, and the first
             // match wins.
-            if (!(str == CASH))
+            if (!(key == CASH))
             {
-                if (str == "gold")
+                if (key == GOLD)
                 {
                     return EventRewardType.Gold;
                 }
-                if (str == POWERUP_SLOW_TIME)
+                if (key == POWERUP_SLOW_TIME)
                 {
                     return EventRewardType.PowerupSlowTime;
                 }
-                if (str == POWERUP_RADAR)
+                if (key == POWERUP_RADAR)
                 {
                     return EventRewardType.PowerupRadar;
                 }
-                if (str == POWERUP_FATAL)
+                if (key == POWERUP_FATAL)
                 {
                     return EventRewardType.PowerupFatal;
                 }
-                if (str == "bow")
+                if (key == BOW)
                 {
                     return EventRewardType.Bow;
                 }
-                return str == ENERGY ? EventRewardType.Energy : none;
+                return key == ENERGY ? EventRewardType.Energy : EventRewardType.None;
             }
             return EventRewardType.Cash;
         }
