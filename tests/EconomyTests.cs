@@ -1,7 +1,7 @@
 /*
- * Economy jobs (issue 4) on the shipped data: the bow catalogue, buying bows, upgrades, speed-up
+ * Economy on the shipped data: the bow catalogue, buying bows, upgrades, speed-up
  * prices, parts per stat and their icons, the loadout, and the power-up goods with their inventory;
- * then the purchase rules those jobs rest on.
+ * then the purchase rules they rest on.
  *
  * The shop's bows, the goods and the inventories are process-wide singletons: tests read counts
  * relative to before, and tests that change a bow's stats or use count work on a fresh Bow built
@@ -39,7 +39,6 @@ public class EconomyTests : IDisposable {
 		get { return PersistentStoreFactory.GetPersistentStore(); }
 	}
 
-	// Job 1
 	[Fact]
 	public void Catalogue_ListsShopBowsKeepsDefaultApartAndFindsEither() {
 		BowShop shop = BowShop.Instance;
@@ -51,7 +50,6 @@ public class EconomyTests : IDisposable {
 		Assert.Null(shop.GetBow("no-such-bow"));
 	}
 
-	// Job 2
 	[Fact]
 	public void BuyingBow_SpendsWalletActivatesItAndGiveBowIsFree() {
 		BowShop shop = BowShop.Instance;
@@ -72,7 +70,6 @@ public class EconomyTests : IDisposable {
 		Assert.Equal(0u, Wallet.Instance.Cash);
 	}
 
-	// Job 3
 	[Fact]
 	public void Upgrade_ActivatesLevelByLevelMovesStatsAndReplaysFromStore() {
 		Bow bow = LoadBow("hunter-bow");
@@ -117,7 +114,6 @@ public class EconomyTests : IDisposable {
 		}
 	}
 
-	// Job 4
 	[Fact]
 	public void SpeedupPrice_FromDurationOrData_ChargesTimeLeftClamped() {
 		Bow bow = BowShop.Instance.GetBow("hunter-bow");
@@ -140,7 +136,6 @@ public class EconomyTests : IDisposable {
 		Assert.Equal(20u, fromData.GetDeprecatedSpeedupCost(TimeSpan.FromHours(3)).Gold);
 	}
 
-	// Job 5
 	[Fact]
 	public void PartsPerStat_AndAnIconForEveryPartLevel() {
 		BowAttributeAssociatedComponents parts = BowAttributeAssociatedComponents.Instance;
@@ -157,7 +152,6 @@ public class EconomyTests : IDisposable {
 		}
 	}
 
-	// Job 6
 	[Fact]
 	public void Loadout_KeepsCurrentBowAndCountsOnlyItsMissionStarts() {
 		Bow hunter = LoadBow("hunter-bow");
@@ -182,7 +176,6 @@ public class EconomyTests : IDisposable {
 		Assert.Null(BowShop.Instance.GetMostUsedBow());
 	}
 
-	// Job 7
 	[Fact]
 	public void PowerupGoods_LoadSellAndInventoryCountsThem() {
 		VirtualGoodManager goods = VirtualGoodManager.Instance;
@@ -212,7 +205,7 @@ public class EconomyTests : IDisposable {
 		Assert.Equal(0u, PowerupsInventory.Instance.Count(PowerupType.Radar));
 	}
 
-	// Rules the jobs rest on
+	// Purchase rules
 
 	[Fact]
 	public void Purchase_RefusesWithoutSpending_ForEachFailure() {

@@ -1,4 +1,4 @@
-// HUD, screen and store jobs (issue 7), on the stand-in engine.
+// HUD, screens and store, on the stand-in engine.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;

@@ -1,5 +1,5 @@
 /*
- * Promo-code and sign-in jobs (issue 8): the promo-code screen, the log-in widget, the promo-code
+ * Promo codes and sign-in: the promo-code screen, the log-in widget, the promo-code
  * widget and redeeming, against the promo-code server stand-in started in-process on a free
  * loopback port; then the refusals and the server being down.
  */

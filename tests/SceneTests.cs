@@ -1,5 +1,5 @@
 /*
- * Mission-scene jobs (issue 6: 1, 2, 5, 6, 7, 10, 11) run as the engine would: prefabs registered
+ * The mission scene run as the engine would: prefabs registered
  * as the bundles hold them, the mission scene built, GameManager starting the shipped missions of
  * the regions, Host.Step frames, and the host delivering animation events, trigger contacts and
  * the missing archer's hits.

@@ -1,5 +1,5 @@
 /*
- * World jobs (issue 5): regions, series progress, region unlocking, recommended gear, timed
+ * The world: regions, series progress, region unlocking, recommended gear, timed
  * events, arena records, arena tiers and rewards, all on the shipped data. RegionManager caches
  * what it read from the store and listens to "MissionEnded" from its construction, so each test
  * starts from a fresh instance (its static field is cleared by reflection) after the store and
