@@ -57,16 +57,20 @@ public class PromocodeServer {
 			} catch (Exception) {
 				return; // Stop closed the listener.
 			}
-			int status = 200;
-			string reply;
-			lock (codeByUser) {
-				reply = Answer(context.Request, ref status);
+			try {
+				int status = 200;
+				string reply;
+				lock (codeByUser) {
+					reply = Answer(context.Request, ref status);
+				}
+				byte[] body = Encoding.UTF8.GetBytes(reply);
+				context.Response.StatusCode = status;
+				context.Response.ContentType = "application/json";
+				context.Response.OutputStream.Write(body, 0, body.Length);
+				context.Response.Close();
+			} catch (Exception) {
+				// The caller went away, or Stop closed the listener while this answer was on its way.
 			}
-			byte[] body = Encoding.UTF8.GetBytes(reply);
-			context.Response.StatusCode = status;
-			context.Response.ContentType = "application/json";
-			context.Response.OutputStream.Write(body, 0, body.Length);
-			context.Response.Close();
 		}
 	}
 
