@@ -46,7 +46,7 @@ namespace Cynora.ProjectZ.TimedEvents
             }
             // "cash" is tested first; every other name is compared in turn below, and the first
             // match wins.
-            if (!(key == CASH))
+            if (key != CASH)
             {
                 if (key == GOLD)
                 {
